@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class TargetController : MonoBehaviour
 {
-	public Position current_set;
+	public PositionSet current_set;
 	public Transform _object; 
 	public float distance;
 	private Vector3 ViewportPosition;
@@ -17,7 +17,7 @@ public class TargetController : MonoBehaviour
 		CanvasRect = transform.parent.GetComponent<RectTransform>();
 	}
 	 
-	public void SetDialog(GameObject target, Position stringPosition)
+	public void SetDialog(GameObject target, PositionSet stringPosition)
 	{
 		// Fetched here as well so the marker works when SetDialog runs before Start.
 		CanvasRect = transform.parent.GetComponent<RectTransform>();
@@ -51,19 +51,19 @@ public class TargetController : MonoBehaviour
 	}
 
 	// https://forum.unity3d.com/threads/converting-from-3d-world-point-to-2d-canvas-point.337599/
-	private Vector2 WorldPosition(Position set)
+	private Vector2 WorldPosition(PositionSet set)
 	{
 		// Viewport 0..1 is scaled to canvas size and centred. Example: x 0.5, distance 0.1, width
 		// 800, left gives 0.4*800-400 = -80.
 		switch (set)
 		{
-			case Position.left:  //left
+			case PositionSet.left:  //left
 				return new Vector2((ViewportPosition.x-distance) * CanvasRect.sizeDelta.x - CanvasRect.sizeDelta.x * 0.5f,ViewportPosition.y * CanvasRect.sizeDelta.y - CanvasRect.sizeDelta.y * 0.5f); 
-			case Position.right:  //right
+			case PositionSet.right:  //right
 				return new Vector2((ViewportPosition.x+distance) * CanvasRect.sizeDelta.x - CanvasRect.sizeDelta.x * 0.5f, ViewportPosition.y * CanvasRect.sizeDelta.y - CanvasRect.sizeDelta.y * 0.5f); 
-			case Position.up:  //up
+			case PositionSet.up:  //up
 				return new Vector2(ViewportPosition.x * CanvasRect.sizeDelta.x - CanvasRect.sizeDelta.x * 0.5f, (ViewportPosition.y+distance) * CanvasRect.sizeDelta.y - CanvasRect.sizeDelta.y * 0.5f);
-			case Position.down:  //down
+			case PositionSet.down:  //down
 				return new Vector2(ViewportPosition.x * CanvasRect.sizeDelta.x - CanvasRect.sizeDelta.x * 0.5f, (ViewportPosition.y-distance) * CanvasRect.sizeDelta.y - CanvasRect.sizeDelta.y * 0.5f);
 			default:
 				return Vector2.zero;

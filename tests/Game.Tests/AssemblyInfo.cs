@@ -1,0 +1,2 @@
+// The scene is global: tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
