@@ -245,6 +245,7 @@ namespace UnityEngine
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}
+			if (to is Behaviour b) b.started = false;
 		}
 
 		static object Remap(object value, Dictionary<Object, Object> map)

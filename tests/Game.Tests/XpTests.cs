@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static LevelScene;
 
 public class XpTests : GameTest
 {
@@ -9,11 +10,11 @@ public class XpTests : GameTest
 
 	public XpTests()
 	{
-		GameObject popup = Make("XpBar");
-		popup.AddComponent<XpBar>().UIText = Label("Text", popup.transform);
+		GameObject popup = Obj("XpBar");
+		popup.AddComponent<XpBar>().UIText = Obj("Text", popup).AddComponent<Text>();
 		Host.Register("Effects/XpBar", popup);
-		bar = Make("XpFill").AddComponent<Image>();
-		xp = Make("XpSystem").AddComponent<XpSystem>();
+		bar = Obj("XpFill").AddComponent<Image>();
+		xp = Obj("XpSystem").AddComponent<XpSystem>();
 		xp.fillXpBar = bar;
 	}
 
