@@ -241,7 +241,7 @@ namespace UnityEngine
 				{
 					// Scripts keep what the engine serializes: public and [SerializeField] fields.
 					if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					if (f.IsNotSerialized && !engine) continue;
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 && !engine) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}
