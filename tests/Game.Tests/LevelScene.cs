@@ -140,7 +140,7 @@ public class LevelScene
 	}
 
 	/// <summary>The speech-bubble prefab: a canvas holding the ChatPanel with its text.</summary>
-	static GameObject Bubble()
+	public static GameObject Bubble()
 	{
 		GameObject canvas = Obj("ChatCanvas");
 		canvas.AddComponent<RectTransform>();
