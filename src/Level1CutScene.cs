@@ -26,8 +26,7 @@ public class Level1CutScene : MonoBehaviour
         else
         {
             Door1.transform.localEulerAngles = Vector3.Lerp(Door1.transform.localEulerAngles, new Vector3(Door1.transform.localEulerAngles.x, 0, 0), Time.deltaTime * 4);
-            // Door2 aims for 35 in both branches, so only Door1 closes when OpenDoor is false.
-            Door2.transform.localEulerAngles = Vector3.Lerp(Door2.transform.localEulerAngles, new Vector3(Door2.transform.localEulerAngles.x, 35, 0), Time.deltaTime * 4);
+            Door2.transform.localEulerAngles = Vector3.Lerp(Door2.transform.localEulerAngles, new Vector3(Door2.transform.localEulerAngles.x, 0, 0), Time.deltaTime * 4);
 
         }
     }

@@ -110,6 +110,7 @@ public class CutSceneTests : GameTest
 		Host.Run(4.7f);
 		Assert.True(cut.Mother.GetComponent<NavMeshAgent>().enabled && cut.Mother.GetComponent<AnimalBehaviour>().enabled);
 		Assert.InRange(cut.Door1.transform.localEulerAngles.y, 0f, 1f);
+		Assert.InRange(cut.Door2.transform.localEulerAngles.y, 0f, 1f);
 		ChatPanel line = GameObject.Find("ChatCanvas(Clone)").GetComponentInChildren<ChatPanel>();
 		Assert.Equal(("Best of luck sweet heart !", cut.Mother.transform), (line._text.text, line._object));
 		Host.Run(3f);
