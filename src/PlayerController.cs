@@ -136,7 +136,8 @@ public class PlayerController : MonoBehaviour {
         // keeps applying while gravity accumulates.
         if (CharController.isGrounded)
         {
-            moveDirection = new Vector3(0, 0, y);
+            // y is 2 when running (for the animation); the speed itself comes from RunToggle.
+            moveDirection = new Vector3(0, 0, Mathf.Clamp(y, -1, 1));
             moveDirection = transform.TransformDirection(moveDirection);
 			
 			if(!walk_tutorial){

@@ -46,6 +46,7 @@ public class TimmerSystem : MonoBehaviour
 		{
 			startTimmer = true;
 			TaskTime = Time;
+			currentTime = 0;
 			isTimmerStart = true;
 			TimmerImage.SetActive (true);
 			TimmerText.text = Time.ToString ();

@@ -20,28 +20,27 @@ public class MovementTests : GameTest
 		Assert.Equal(1.5f, player.position.z, 3);
 		Assert.True(level.PlayerAnimator.GetFloat("motion") > 0.9f);
 
-		// Running sets the forward input to 2 (the run animation) and multiplies it by Runspeed.
 		level.Controller.RunOrWalk();
 		Host.Run(1f);
-		Assert.Equal(1.5f + 2 * 3.5f, player.position.z, 3);
+		Assert.Equal(1.5f + 3.5f, player.position.z, 3);
 		Assert.True(level.PlayerAnimator.GetFloat("motion") > 1.9f);
 
 		ETCInput.SetAxis("Vertical", 0f);
 		ETCInput.SetButton("Up", true);
 		Host.Run(1f);
-		Assert.Equal(15.5f, player.position.z, 3);
+		Assert.Equal(8.5f, player.position.z, 3);
 
 		ETCInput.SetButton("Up", false);
 		level.Controller.RunOrWalk();
 		ETCInput.SetAxis("Vertical", -1f);
 		Host.Run(1f);
-		Assert.Equal(14.75f, player.position.z, 3);
+		Assert.Equal(7.75f, player.position.z, 3);
 
 		ETCInput.SetAxis("Vertical", 0f);
 		ETCInput.SetAxis("Horizontal", 1f);
 		Host.Run(1f);
 		Assert.Equal(50 * 3.5f / 1.2f, player.eulerAngles.y, 1);
-		Assert.Equal(14.75f, player.position.z, 3);
+		Assert.Equal(7.75f, player.position.z, 3);
 	}
 
 	[Fact]

@@ -51,5 +51,9 @@ public class TimerTests : GameTest
 		Host.Run(3f);
 		Assert.Equal("0", timer.TimmerText.text);
 		Assert.False(timer.TimmerImage.activeInHierarchy);
+
+		timer.SetTimmer(10);
+		Host.Run(1.5f);
+		Assert.Equal("8", timer.TimmerText.text);
 	}
 }
