@@ -14,9 +14,9 @@ public abstract class InteractionTest : GameTest
 		foreach (GameObject button in new[] { Refs.Use, Refs.Pickup, Refs.Talk, Refs.Help, Refs.Open, Refs.Attack }) button.SetActive(false);
 	}
 
-	protected static GameObject Item(string name, string tag, float x = 0, float y = 0, float z = 0)
+	protected static GameObject Item(string name, string tag)
 	{
-		GameObject item = Obj(name, null, tag, x: x, y: y, z: z);
+		GameObject item = Obj(name, null, tag);
 		item.AddComponent<BoxCollider>();
 		return item;
 	}
