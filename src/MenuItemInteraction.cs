@@ -154,7 +154,7 @@ public class MenuItemInteraction : MonoBehaviour {
 			ItManager.ToUse.GetComponent<PlayPiano> ().Play_Piano ();
 		}
 		if(ItManager.ToUse.GetComponent<BellTask>()){
-			// After 2 seconds the collider and the "Glow" child are disabled so the bell can't be
+			// After 2 seconds the collider and the "glow" child are disabled so the bell can't be
 			// used again.
 			StartCoroutine (Disable_BoxCollider_and_Glow(ItManager.ToUse, false, 2f));
 			ItManager.UseItem ();
@@ -208,7 +208,10 @@ public class MenuItemInteraction : MonoBehaviour {
         }
         if (ItManager.ToUse.GetComponent<LabExperimentTrigger>())
         {
-            FindObjectOfType<SwapNames>().SwapJarNames();
+            if (FindObjectOfType<SwapNames>())
+                FindObjectOfType<SwapNames>().SwapJarNames();
+            else
+                StartCoroutine(performLabExperiment(3f));
         }
         if (ItManager.ToUse.GetComponent<DancerRoomTrigger>())
         {
@@ -334,7 +337,7 @@ public class MenuItemInteraction : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Waits, then sets the collider and the "Glow" child to the given value, so the same call can
+    /// Waits, then sets the collider and the "glow" child to the given value, so the same call can
     /// enable or disable them.
     /// </summary>
     IEnumerator Disable_BoxCollider_and_Glow(GameObject obj, bool value, float wait)
@@ -343,10 +346,8 @@ public class MenuItemInteraction : MonoBehaviour {
 		if (obj.GetComponent<BoxCollider> ()) {
 			obj.GetComponent<BoxCollider> ().enabled = value;
 		}
-		// Looks for "Glow" with a capital G, while DisableEffects looks for "glow"; child names
-		// are matched case-sensitively.
-		if(obj.transform.FindChild("Glow")){
-			obj.transform.FindChild("Glow").gameObject.SetActive(value);
+		if(obj.transform.FindChild("glow")){
+			obj.transform.FindChild("glow").gameObject.SetActive(value);
 		}
 	}
 

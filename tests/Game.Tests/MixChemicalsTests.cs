@@ -13,14 +13,28 @@ public class MixChemicalsTests : GameTest
 	{
 		level = new LevelScene(1);
 		GameObject lab = level.Task("Mix the chemicals");
-		Obj("LabTrigger", lab, "UseItem").AddComponent<LabExperimentTrigger>();
-		cam = Obj("ExperimentCam", lab, x: -10, y: 1, z: 1.5f).AddComponent<Camera>();
+		GameObject trigger = Obj("LabTrigger", lab, "UseItem");
+		var labTrigger = trigger.AddComponent<LabExperimentTrigger>();
+		labTrigger.FakeJars = Obj("FakeJars", lab);
+		GameObject experiment = labTrigger.ExperimentObj = Obj("Experiment", lab, active: false);
+		cam = Obj("ExperimentCam", experiment, x: -10, y: 1, z: 1.5f).AddComponent<Camera>();
 		cam.transform.eulerAngles = new Vector3(0, 90, 0);
-		lab.AddComponent<LabExperiment>().ExperimentCam = cam;
-		h2 = Jar("H2Jar", "H2", lab, 0f);
-		so3 = Jar("SO3Jar", "SO3", lab, 1.5f);
-		o2 = Jar("O2Jar", "O2", lab, 3f);
+		experiment.AddComponent<LabExperiment>().ExperimentCam = cam;
+		h2 = Jar("H2Jar", "H2", experiment, 0f);
+		so3 = Jar("SO3Jar", "SO3", experiment, 1.5f);
+		o2 = Jar("O2Jar", "O2", experiment, 3f);
 		level.Play();
+
+		// Using the lab trigger swaps the fake jars for the experiment after its two hints.
+		level.Player.SendMessage("OnTriggerEnter", trigger.AddComponent<BoxCollider>());
+		level.Menu.OnButtonPress("use");
+		Host.Run(6.9f);
+		Assert.False(experiment.activeInHierarchy);
+		Host.Run(0.2f);
+		Assert.True(experiment.activeInHierarchy);
+		Assert.False(labTrigger.FakeJars.activeInHierarchy);
+		Assert.False(trigger.GetComponent<BoxCollider>().enabled);
+		Assert.Equal(0f, level.Hud.GetComponent<CanvasGroup>().alpha);
 	}
 
 	/// <summary>A jar tagged "Jar" holding one child per formula (each with its bubbles and liquid), its own shown.</summary>

@@ -93,7 +93,7 @@ public class SchoolBellTests : GameTest
 	public void TheBellTaskSendsTheHallMonitorToTheOfficeOnce()
 	{
 		var bell = Bell("Bell").AddComponent<BellTask>();
-		bell.glow = Obj("Glow", bell.gameObject);
+		bell.glow = Obj("glow", bell.gameObject);
 		HallMonitorBehaviour monitor = Monitor().GetComponent<HallMonitorBehaviour>();
 		level.Play();
 
@@ -106,6 +106,8 @@ public class SchoolBellTests : GameTest
 		Assert.Equal("PrincipleOfficepath", monitor.PointsArray.name);
 		Assert.Equal(new Vector3(8, 0, 8), monitor.GetComponent<NavMeshAgent>().destination);
 		Assert.True(level.Timer.TimmerImage.activeInHierarchy && level.Timer.TimmerText.text == "40");
+		Host.Run(2.1f);
+		Assert.False(bell.GetComponent<BoxCollider>().enabled);
 	}
 
 	[Fact]
