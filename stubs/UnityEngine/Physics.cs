@@ -204,7 +204,8 @@ namespace UnityEngine
 			Vector3 to = _destination - transform.position;
 			float left = to.magnitude - Math.Max(stoppingDistance, 0.01f), move = speed * dt;
 			Vector3 dir = to.normalized;
-			if (new Vector3(dir.x, 0, dir.z).sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0, dir.z));
+			// It turns as it moves: an agent at speed 0 keeps the facing its scripts give it.
+			if (move > 0f && new Vector3(dir.x, 0, dir.z).sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0, dir.z));
 			if (move >= left)
 			{
 				transform.position = transform.position + dir * Math.Max(left, 0f);
