@@ -87,6 +87,8 @@ public class AnimalBehaviour : MonoBehaviour {
     }
     public void SetNextPoint()
     {
+        // An idle NPC has speed 0, so a new point also picks its gait again.
+        SetWalkorRun();
         if (PointsArray != null)
         {
             // Random.Range with ints excludes the upper bound, so any child index is valid; a

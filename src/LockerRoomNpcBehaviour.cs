@@ -94,6 +94,8 @@ public class LockerRoomNpcBehaviour : MonoBehaviour {
     }
 
     void SetNextPoint() {
+        // An idle NPC has speed 0, so a new point also picks its gait again.
+        SetWalkorRun();
         if (PointsArray != null) {
             // The int Range upper bound is exclusive, so any child can be picked. PointsArray
             // needs at least one child for GetChild to succeed.
@@ -273,7 +275,7 @@ public class LockerRoomNpcBehaviour : MonoBehaviour {
 
     public void SetPoints_ForLockerRoomNPCs()
     {
-        var endpoint = _DestinationPoint.position + new Vector3(Random.Range(5, 10), _DestinationPoint.position.y, Random.Range(5, 10));
+        var endpoint = _DestinationPoint.position + new Vector3(Random.Range(5, 10), 0, Random.Range(5, 10));
         point = endpoint;
         isMovingTowardsDestination = true;
         MoveToPoint(endpoint);

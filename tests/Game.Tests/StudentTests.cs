@@ -56,6 +56,7 @@ public class StudentTests : GameTest
 
 		Host.Run(1.5f);
 		Assert.True(Near(first, agent.destination));
+		Assert.True(agent.speed > 0 && Motion(student) > 0);
 	}
 
 	[Fact]
