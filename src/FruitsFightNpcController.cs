@@ -57,14 +57,14 @@ public class FruitsFightNpcController : MonoBehaviour
 				GetHumanTarget();
 			}
 
-			// throwing is set before the distance check and is cleared only in Throw.
+			// throwing is set once the throw starts and is cleared only in Throw.
 			if (isHumanTarget && humanTarget && !throwing)
 			{
-				throwing = true;
 				_navMeshAgent.destination = humanTarget.transform.position;
 				// Within 2.2 units the NPC stops walking and starts the throw animation.
 				if (_navMeshAgent.remainingDistance < 2.2f)
 				{
+					throwing = true;
 					GetComponent<NPCFollow>().startWalking = false;
 					StartThrowAnimation();
 				}
