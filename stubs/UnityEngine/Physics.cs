@@ -202,7 +202,7 @@ namespace UnityEngine
 		{
 			if (!enabled || stopped || !hasPath) return;
 			Vector3 to = _destination - transform.position;
-			float left = to.magnitude - Math.Max(stoppingDistance, 0.01f), move = speed * dt;
+			float left = to.magnitude - stoppingDistance, move = speed * dt;
 			Vector3 dir = to.normalized;
 			if (new Vector3(dir.x, 0, dir.z).sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0, dir.z));
 			if (move >= left)
