@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Tracks cafeteria quest flags; isBullyBeaten starts true here.
+/// Tracks cafeteria quest flags.
 /// </summary>
 public class CafeteriaLevel : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class CafeteriaLevel : MonoBehaviour
     {
         isFoodGivenToFriend = false;
         isMoneyDrawnFromATM = false;
-        isBullyBeaten = true;
+        isBullyBeaten = false;
     }
 	
 	/// <summary>
