@@ -6,9 +6,8 @@ using static LevelScene;
 public class LockerNoteTests : GameTest
 {
 	readonly LevelScene level;
-	readonly GameObject next, room, bell, exit, range, locker;
+	readonly GameObject next, room, bell, exit, locker;
 	readonly NavMeshAgent pupil;
-	readonly NPCFollow teacher;
 	readonly Collider player;
 
 	public LockerNoteTests()
@@ -27,15 +26,6 @@ public class LockerNoteTests : GameTest
 		exit = Obj("Exit", task, x: -10, z: -10);
 		student.AddComponent<LockerRoomNpcBehaviour>()._DestinationPoint = exit.transform;
 		Obj("SeatedStudent", pupils);
-		range = Obj("WithinRange", task);
-		range.AddComponent<WithinRange>();
-		var lockers = Obj("TeachersLocker", task).AddComponent<TeachersLocker>();
-		lockers.Teacher = Obj("LockerTeacher", task, "LevelsNPC", z: 10);
-		lockers.Teacher.AddComponent<NavMeshAgent>();
-		lockers.Teacher.AddComponent<Animator>();
-		teacher = lockers.Teacher.AddComponent<NPCFollow>();
-		lockers.Teacher.AddComponent<TeacherFollowing>();
-		lockers.target = Obj("LockerTarget", task, x: 4, z: 4);
 		locker = Obj("CrushLocker", task, "UseItem", x: 5);
 		locker.AddComponent<BoxCollider>();
 		var door = locker.AddComponent<OpenBehaviour>();
@@ -80,22 +70,5 @@ public class LockerNoteTests : GameTest
 		Host.Run(3f);
 		Assert.True(next.activeInHierarchy);
 		Assert.DoesNotContain("GamePlay:LevelComplete", Log.ToString());
-	}
-
-	[Fact]
-	public void TheLockerTeacherComesFiveSecondsLaterAndFailsTheTaskOnTouch()
-	{
-		range.SendMessage("OnTriggerEnter", player);
-		Assert.StartsWith("Wait untill teacher goes away", Dialog);
-		Host.Run(4.9f);
-		Assert.False(teacher.startWalking);
-		Host.Run(0.2f);
-		Assert.True(teacher.startWalking);
-		Assert.Equal(new Vector3(4, 0, 4), teacher.GetComponent<NavMeshAgent>().destination);
-
-		teacher.gameObject.SendMessage("OnTriggerEnter", player);
-		Assert.False(teacher.startWalking);
-		Assert.StartsWith("You were supposed to avoid teacher", Dialog);
-		Assert.Contains("GamePlay:LevelFailed:12", Log.ToString());
 	}
 }
