@@ -111,7 +111,7 @@ public class InteractionManager : MonoBehaviour {
 		if ((c.gameObject.CompareTag("UseItem")) && ToPickUp != null) {
             // Matching is by substring; some checks are case-insensitive and others are not, so
             // renaming a prefab can silently stop it being usable.
-            if ((ToPickUp.name.ToLower().Contains("crowbar")) || (ToPickUp.name.Contains("CommentPaper")) || (ToPickUp.name.Contains("Chocolate")) || (ToPickUp.name.Contains("Assignment")) || (ToPickUp.name.ToLower().Contains("erasers")) || (ToPickUp.name.ToLower().Contains("chips")) || (ToPickUp.name.ToLower().Contains("soap")))
+            if ((ToPickUp.name.ToLower().Contains("crowbar")) || (ToPickUp.name.ToLower().Contains("medicalbox")) || (ToPickUp.name.Contains("CommentPaper")) || (ToPickUp.name.Contains("Chocolate")) || (ToPickUp.name.Contains("Assignment")) || (ToPickUp.name.ToLower().Contains("erasers")) || (ToPickUp.name.ToLower().Contains("chips")) || (ToPickUp.name.ToLower().Contains("soap")))
             {
 				SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.PickupButton, false);
 				SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton, true);
