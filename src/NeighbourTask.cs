@@ -50,8 +50,8 @@ public class NeighbourTask : MonoBehaviour {
 
 	void EndTask()
 	{
+		SingletonForScripts<TutorialManager> .Instance.DialogBox (false, "Thanks", 5f);
 		FindObjectOfType<QuestSystem> ().TaskComplete ();
 		GameObject.FindWithTag("Player").GetComponent<PlayerController>().isBusy = false;
-		SingletonForScripts<TutorialManager> .Instance.DialogBox (false, "Thanks", 5f);
 	}
 }
