@@ -47,8 +47,10 @@ public class TutorialManager : SingletonForScripts<TutorialManager>
     }
     public void DialogBox(bool value,string text, float time  = 5)
     {
-        Dialog.SetActive(value);
+        // The text is found while the box is shown: an inactive box has no Text to find.
+        Dialog.SetActive(true);
         Dialog.GetComponentInChildren<Text>().text = text;
+        Dialog.SetActive(value);
         // Each call schedules its own hide after time seconds, 5 by default. A hide from an
         // earlier call still fires and closes the box.
         Invoke("HideDialog", time);
