@@ -7,11 +7,11 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, W = 119 }
-	public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+	public enum KeyCode { W = 119 }
+	public enum AvatarIKGoal { LeftHand = 2, RightHand = 3 }
+	public enum RenderMode { ScreenSpaceOverlay = 0, WorldSpace = 2 }
+	public enum FullScreenMovieControlMode { Hidden = 3 }
+	public enum FullScreenMovieScalingMode { AspectFill = 2 }
 
 	public class Animator : Behaviour
 	{

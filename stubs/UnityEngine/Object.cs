@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
+	public enum HideFlags { HideAndDontSave = 61 }
 
 	public class Object
 	{
@@ -195,6 +195,7 @@ namespace UnityEngine
 
 	public sealed class Coroutine
 	{
+		internal Coroutine() { }
 		internal MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
@@ -241,6 +242,7 @@ namespace UnityEngine
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
 	{
+		internal AsyncOperation() { }
 		internal string scene;
 		internal bool isDone;
 		public bool allowSceneActivation { get; set; } = true;

@@ -7,8 +7,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Impulse, Acceleration }
-	public enum CollisionFlags { None }
+	public enum ForceMode { Impulse = 1, Acceleration = 5 }
+	public enum CollisionFlags { }
 
 	public class Collider : Component
 	{
@@ -96,7 +96,7 @@ namespace UnityEngine
 			isGrounded = from.y >= 0f && to.y <= 0f;
 			if (isGrounded) to.y = 0f;
 			transform.position = to;
-			return CollisionFlags.None;
+			return default(CollisionFlags);
 		}
 	}
 
@@ -114,7 +114,7 @@ namespace UnityEngine
 		public Vector3 angularVelocity { get; set; }
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
-		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
+		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Acceleration);
 		public void AddForce(Vector3 force, ForceMode mode) => velocity = velocity + (mode == ForceMode.Impulse ? force : force * Time.deltaTime);
 		internal override void EngineStep(float dt)
 		{
