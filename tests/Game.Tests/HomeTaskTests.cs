@@ -3,264 +3,392 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// H1-H8: home tasks as task prefabs of level index 7 (objectives "Stand", "Go to", "Pick"...).
+/// <summary>H1-H8: the home tasks, as task prefabs of level index 7.</summary>
 public class HomeTaskTests : InteractionTest
 {
-	GameObject t;
+	GameObject task;
+
 	public HomeTaskTests() : base(7) { }
 
-	LevelScene L => Level;
-	GameObject P => L.Player;
-	void T() { t = L.Task("Home"); t.SetActive(false); }
-	GameObject O(string n, string tag = null, bool on = true, float x = 0, float z = 0) { var g = Obj(n, t, tag, on, x, 0, z); g.AddComponent<BoxCollider>(); return g; }
-	static C Add<C>(GameObject g) where C : Component { g.AddComponent<AudioSource>(); g.AddComponent<Animator>(); return g.AddComponent<C>(); }
-	static C Npc<C>(GameObject g) where C : Component { g.AddComponent<NavMeshAgent>(); return Add<C>(g); }
-	GameObject Drop(string n, GameObject to) { var g = O(n, "PickupItem"); g.AddComponent<DropTask>().DropPosition = to.transform; return g; }
-	static GameObject Fx(GameObject g) => Obj("Fx", g, active: false);
-	static bool On(GameObject g) => g.activeInHierarchy;
-	static void In(GameObject g, GameObject c) => g.SendMessage("OnTriggerEnter", c.GetComponent<Collider>());
-	static void Close(Transform a, Vector3 b, float d) => Assert.True(Vector3.Distance(a.position, b) < d);
-	Vector3 Me => P.transform.position;
-	void At(Transform x) => Near(x.position, Me);
-	Animator A => L.PlayerAnimator;
-	bool Busy => L.Controller.isBusy;
-	string D => On(L.Tutorial.Dialog) ? DialogText : "";
-	string G => L.Objectives.ObjectiveText.text;
-	void Pick() { Press("pickup"); L.Hand.PickInHand(); }
-	void Hold(GameObject i) { Enter(i); Pick(); }
-	// Runs s seconds; QuestSystem.TaskComplete has then run n times.
-	void W(float s, int n)
+	GameObject Player => Level.Player;
+	Vector3 PlayerPosition => Player.transform.position;
+	bool PlayerBusy => Level.Controller.isBusy;
+	string Objective => Level.Objectives.ObjectiveText.text;
+
+	/// <summary>The dialog's text while it is shown, else "".</summary>
+	string Dialog => Shown(Level.Tutorial.Dialog) ? DialogText : "";
+
+	/// <summary>Adds a hidden task prefab; the props made next go in it.</summary>
+	void NewTask()
 	{
-		Host.Run(s);
-		Assert.Equal(n, typeof(QuestSystem).GetField("taskNumber", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(L.Quest));
+		task = Level.Task("Home");
+		task.SetActive(false);
+	}
+
+	/// <summary>An object with a box collider in the latest task.</summary>
+	GameObject Prop(string name, string tag = null, bool active = true, float right = 0, float forward = 0)
+	{
+		GameObject prop = Obj(name, task, tag, active, right, 0, forward);
+		prop.AddComponent<BoxCollider>();
+		return prop;
+	}
+
+	static TScript AddScript<TScript>(GameObject owner) where TScript : Component
+	{
+		owner.AddComponent<AudioSource>();
+		owner.AddComponent<Animator>();
+		return owner.AddComponent<TScript>();
+	}
+
+	static TScript AddWalker<TScript>(GameObject owner) where TScript : Component
+	{
+		owner.AddComponent<NavMeshAgent>();
+		return AddScript<TScript>(owner);
+	}
+
+	/// <summary>A pickup item that DropTask places on dropPlace.</summary>
+	GameObject DropItem(string name, GameObject dropPlace)
+	{
+		GameObject item = Prop(name, "PickupItem");
+		item.AddComponent<DropTask>().DropPosition = dropPlace.transform;
+		return item;
+	}
+
+	/// <summary>A hidden child standing for an effect.</summary>
+	static GameObject Effect(GameObject owner) => Obj("Fx", owner, active: false);
+
+	static bool Shown(GameObject target) => target.activeInHierarchy;
+
+	/// <summary>Sends the visitor's collider to the trigger's OnTriggerEnter.</summary>
+	static void Meet(GameObject trigger, GameObject visitor) => trigger.SendMessage("OnTriggerEnter", visitor.GetComponent<Collider>());
+
+	static void AssertWithin(float distance, Transform mover, Vector3 target) => Assert.True(Vector3.Distance(mover.position, target) < distance);
+
+	void AssertPlayerAt(Transform spot) => Near(spot.position, PlayerPosition);
+
+	void PressPickup()
+	{
+		Press("pickup");
+		Level.Hand.PickInHand();
+	}
+
+	void PickUp(GameObject item)
+	{
+		Enter(item);
+		PressPickup();
+	}
+
+	/// <summary>Runs the seconds, then checks how many times QuestSystem.TaskComplete has run.</summary>
+	void Wait(float seconds, int completedTasks)
+	{
+		Host.Run(seconds);
+		FieldInfo taskNumber = typeof(QuestSystem).GetField("taskNumber", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.Equal(completedTasks, taskNumber.GetValue(Level.Quest));
 	}
 
 	[Fact]
-	public void LawnAndDirt()
+	public void TheMowerCutsTheGrassAndTheVacuumCleansTheDirtUntilTheLawnIsDone()
 	{
-		T(); Prefab("Effects/grasscut", Obj("grasscut"));
-		O("Lawn").AddComponent<LawnTask>().CuttingGrass = 1;
-		GameObject mower = O("LawnMower", "UseItem"), grass = O("Grass"), dirt = O("Dirt"), vac = O("vacuum", "PickupItem"), air = Fx(vac);
-		var m = Add<LawnMowerTask>(mower); m.Smoke = Fx(mower); m.Leaves = Fx(mower);
+		NewTask();
+		Prefab("Effects/grasscut", Obj("grasscut"));
+		Prop("Lawn").AddComponent<LawnTask>().CuttingGrass = 1;
+		GameObject mower = Prop("LawnMower", "UseItem"), grass = Prop("Grass"), dirt = Prop("Dirt");
+		GameObject vacuum = Prop("vacuum", "PickupItem"), air = Effect(vacuum);
+		var mowing = AddScript<LawnMowerTask>(mower);
+		mowing.Smoke = Effect(mower);
+		mowing.Leaves = Effect(mower);
 		grass.AddComponent<CleanTask>().grass = dirt.AddComponent<CleanTask>().dirt = true;
-		L.Play();
+		Level.Play();
+
 		Enter(mower);
-		m.AttachWithPlayer(P);
-		Assert.True(On(m.Smoke) && mower.transform.parent == t.transform);
-		W(1.1f, 0);
-		Assert.Same(P.transform, mower.transform.parent);
+		mowing.AttachWithPlayer(Player);
+		Assert.True(Shown(mowing.Smoke) && mower.transform.parent == task.transform);
+		Wait(1.1f, 0);
+		Assert.Same(Player.transform, mower.transform.parent);
 		Assert.Equal(new Vector3(0.1f, 0.52f, 1.03f), mower.transform.localPosition);
-		Assert.StartsWith("Stand", G);
-		In(grass, mower);
-		Assert.True(On(m.Leaves));
-		W(.6f, 0);
-		Assert.False(On(m.Leaves) || grass);
+		Assert.StartsWith("Stand", Objective);
+		Meet(grass, mower);
+		Assert.True(Shown(mowing.Leaves));
+		Wait(0.6f, 0);
+		Assert.False(Shown(mowing.Leaves) || grass);
 		Assert.True(GameObject.Find("grasscut(Clone)"));
-		In(dirt, P);
-		Assert.Equal("clean this dirt patch", D);
-		Hold(vac); In(dirt, P);
-		Assert.True(A.GetBool("vacuum") && On(air));
-		W(1.1f, 0);
-		Assert.False(On(air));
-		W(.6f, 1);
-		m.AttachWithPlayer(P);
-		Assert.False(mower.transform.parent || On(m.Smoke));
-		W(2, 1);
+		Meet(dirt, Player);
+		Assert.Equal("clean this dirt patch", Dialog);
+		PickUp(vacuum);
+		Meet(dirt, Player);
+		Assert.True(Level.PlayerAnimator.GetBool("vacuum") && Shown(air));
+		Wait(1.1f, 0);
+		Assert.False(Shown(air));
+		Wait(0.6f, 1);
+		mowing.AttachWithPlayer(Player);
+		Assert.False(mower.transform.parent || Shown(mowing.Smoke));
+		Wait(2, 1);
 	}
 
 	[Fact]
-	public void Kitchen()
+	public void ThePanCooksTheFridgeMeatGrillsAndTheExtinguisherPutsOutTheFire()
 	{
-		T(); GameObject stove = O("Stove"), pan = Drop("Pan", Obj("Spot", stove));
-		var ck = Add<CookingTask>(stove);
-		ck.Drop = stove.GetComponent<Collider>(); (ck.Cook = O("Cook").GetComponent<Collider>()).enabled = false;
-		ck.fire = Fx(stove); ck.Smoke = Fx(stove); ck.finalposition = O("AtStove", z: 2).transform;
-		T(); GameObject grill = O("Grill"), meat = Drop("Meat", grill);
-		var b = Add<BBQTask>(grill);
-		b.smoke = Fx(grill); (b.tc = grill.GetComponent<Collider>()).enabled = false; b.finalposition = t.transform;
-		var f = O("Fridge").AddComponent<FridgeTask>(); (f.MeatColliderActive = meat.GetComponent<Collider>()).enabled = false;
-		T(); GameObject ext = O("Extinguisher", "PickupItem"), spray = Fx(ext);
-		var fire = O("Fire").AddComponent<FireTask>(); fire.fire = O("Flames"); fire.finalposition = t.transform;
-		(fire.slidingDoor = O("Door")).AddComponent<OpenBehaviour>().TargetObj = t.transform;
-		L.Play();
-		Hold(pan); Pick();
-		Assert.True(ck.Cook.enabled);
-		ck.UseCookingStove();
-		Assert.True(Busy); At(ck.finalposition);
-		W(1.1f, 0);
-		Assert.True(On(ck.fire) && !On(ck.Smoke));
-		W(1, 0);
-		Assert.True(On(ck.Smoke));
-		W(3, 1); W(3, 1);
-		b.BBQ();
-		Assert.Equal("place meat on bbq grill", D);
-		f.Open();
-		W(1.1f, 1);
-		Assert.True(f.MeatColliderActive.enabled);
-		Hold(meat); f.Open();
-		Assert.False(f.MeatColliderActive.enabled);
-		Pick();
-		Assert.True(b.HaveMeat && On(Refs.Use));
-		b.BBQ();
-		Assert.True(On(b.smoke));
-		W(3.1f, 2); W(3, 2);
-		Hold(ext); fire.RemoveFire();
-		Assert.True(On(spray));
-		W(6.1f, 2);
-		Assert.False(On(fire.fire) || On(spray));
-		Assert.StartsWith("Pick", G);
-		W(3, 3);
+		NewTask();
+		GameObject stove = Prop("Stove"), pan = DropItem("Pan", Obj("Spot", stove));
+		var cooking = AddScript<CookingTask>(stove);
+		cooking.Drop = stove.GetComponent<Collider>();
+		cooking.Cook = Prop("Cook").GetComponent<Collider>();
+		cooking.Cook.enabled = false;
+		cooking.fire = Effect(stove);
+		cooking.Smoke = Effect(stove);
+		cooking.finalposition = Prop("AtStove", forward: 2).transform;
+		NewTask();
+		GameObject grill = Prop("Grill"), meat = DropItem("Meat", grill);
+		var barbecue = AddScript<BBQTask>(grill);
+		barbecue.smoke = Effect(grill);
+		barbecue.tc = grill.GetComponent<Collider>();
+		barbecue.tc.enabled = false;
+		barbecue.finalposition = task.transform;
+		var fridge = Prop("Fridge").AddComponent<FridgeTask>();
+		fridge.MeatColliderActive = meat.GetComponent<Collider>();
+		fridge.MeatColliderActive.enabled = false;
+		NewTask();
+		GameObject extinguisher = Prop("Extinguisher", "PickupItem"), spray = Effect(extinguisher);
+		var fire = Prop("Fire").AddComponent<FireTask>();
+		fire.fire = Prop("Flames");
+		fire.finalposition = task.transform;
+		fire.slidingDoor = Prop("Door");
+		fire.slidingDoor.AddComponent<OpenBehaviour>().TargetObj = task.transform;
+		Level.Play();
+
+		PickUp(pan);
+		PressPickup();
+		Assert.True(cooking.Cook.enabled);
+		cooking.UseCookingStove();
+		Assert.True(PlayerBusy);
+		AssertPlayerAt(cooking.finalposition);
+		Wait(1.1f, 0);
+		Assert.True(Shown(cooking.fire) && !Shown(cooking.Smoke));
+		Wait(1, 0);
+		Assert.True(Shown(cooking.Smoke));
+		Wait(3, 1);
+		Wait(3, 1);
+		barbecue.BBQ();
+		Assert.Equal("place meat on bbq grill", Dialog);
+		fridge.Open();
+		Wait(1.1f, 1);
+		Assert.True(fridge.MeatColliderActive.enabled);
+		PickUp(meat);
+		fridge.Open();
+		Assert.False(fridge.MeatColliderActive.enabled);
+		PressPickup();
+		Assert.True(barbecue.HaveMeat && Shown(Refs.Use));
+		barbecue.BBQ();
+		Assert.True(Shown(barbecue.smoke));
+		Wait(3.1f, 2);
+		Wait(3, 2);
+		PickUp(extinguisher);
+		fire.RemoveFire();
+		Assert.True(Shown(spray));
+		Wait(6.1f, 2);
+		Assert.False(Shown(fire.fire) || Shown(spray));
+		Assert.StartsWith("Pick", Objective);
+		Wait(3, 3);
 	}
 
 	[Fact]
-	public void LaundryAndCarWash()
+	public void TheClothesGoInTheWasherAndTheSpongeCleansTheCar()
 	{
-		T(); GameObject washer = O("Washer"), cloths = Drop("Cloths", washer);
-		var w = Add<WashTask>(washer);
-		T(); GameObject sponge = O("Sponge", "PickupItem"), foam = Fx(sponge);
-		var c = O("CarWash").AddComponent<CleanCarTask>();
-		(c.Car = O("Car")).AddComponent<MeshRenderer>(); c.CleanMaterial = new Material(); c.finalposition = O("AtCar", x: 2).transform;
-		L.Play();
-		w.Wash();
-		Assert.Equal("place Cloths in side Machine", D);
-		Hold(cloths); Pick();
-		Assert.True(w.hasCloths && On(Refs.Use));
-		w.Wash();
-		W(2.1f, 0);
-		Assert.False(cloths);
-		W(1, 1); W(3, 1);
-		c.CleanCar();
-		Assert.Equal("Use Sponge to clean", D);
-		Hold(sponge); c.CleanCar();
-		Assert.True(On(foam)); At(c.finalposition);
-		W(6.1f, 2);
-		Assert.Same(c.CleanMaterial, c.Car.GetComponent<MeshRenderer>().material);
+		NewTask();
+		GameObject washer = Prop("Washer"), clothes = DropItem("Cloths", washer);
+		var washing = AddScript<WashTask>(washer);
+		NewTask();
+		GameObject sponge = Prop("Sponge", "PickupItem"), foam = Effect(sponge);
+		var carWash = Prop("CarWash").AddComponent<CleanCarTask>();
+		carWash.Car = Prop("Car");
+		carWash.Car.AddComponent<MeshRenderer>();
+		carWash.CleanMaterial = new Material();
+		carWash.finalposition = Prop("AtCar", right: 2).transform;
+		Level.Play();
+
+		washing.Wash();
+		Assert.Equal("place Cloths in side Machine", Dialog);
+		PickUp(clothes);
+		PressPickup();
+		Assert.True(washing.hasCloths && Shown(Refs.Use));
+		washing.Wash();
+		Wait(2.1f, 0);
+		Assert.False(clothes);
+		Wait(1, 1);
+		Wait(3, 1);
+		carWash.CleanCar();
+		Assert.Equal("Use Sponge to clean", Dialog);
+		PickUp(sponge);
+		carWash.CleanCar();
+		Assert.True(Shown(foam));
+		AssertPlayerAt(carWash.finalposition);
+		Wait(6.1f, 2);
+		Assert.Same(carWash.CleanMaterial, carWash.Car.GetComponent<MeshRenderer>().material);
 	}
 
 	[Fact]
-	public void PetsAndPlants()
+	public void TheCatFetchesTheBallAPetIsFedTheToyIsFoundAndThePlantsArePotted()
 	{
-		T(); var p = O("Play").AddComponent<PlayTask>();
-		(p.direction = O("Dir").transform).eulerAngles = new Vector3(0, 90, 0);
-		var cat = Npc<CatBallTask>(p.cat = O("Cat", x: 3));
-		(cat.Target = O("Ball", z: 8).transform).gameObject.AddComponent<Rigidbody>().useGravity = false;
-		cat.Player = P.transform; cat.catMout = Fx(p.cat).transform;
-		T(); var feed = O("Bowl").AddComponent<FeedTask>();
-		var pets = new[] { O("Dog", on: false), O("Rabbit", on: false) };
-		O("Pets").AddComponent<FeedRandomAnimal>().Animals = pets;
-		T(); var toy = O("Toy").AddComponent<FindTask>();
-		T(); O("Plants").AddComponent<DropPlantTask>();
-		var plants = new[] { Drop("Plant1", O("Pot1", z: 4)), Drop("Plant2", O("Pot2", z: 5)) };
-		L.Play();
-		p.ThrowBall();
-		Assert.Equal(90f, P.transform.eulerAngles.y, 2);
-		Assert.True(A.GetBool("throw"));
-		W(1.5f, 0);
+		NewTask();
+		var play = Prop("Play").AddComponent<PlayTask>();
+		play.direction = Prop("Dir").transform;
+		play.direction.eulerAngles = new Vector3(0, 90, 0);
+		play.cat = Prop("Cat", right: 3);
+		var cat = AddWalker<CatBallTask>(play.cat);
+		cat.Target = Prop("Ball", forward: 8).transform;
+		cat.Target.gameObject.AddComponent<Rigidbody>().useGravity = false;
+		cat.Player = Player.transform;
+		cat.catMout = Effect(play.cat).transform;
+		NewTask();
+		var feeding = Prop("Bowl").AddComponent<FeedTask>();
+		GameObject[] pets = { Prop("Dog", active: false), Prop("Rabbit", active: false) };
+		Prop("Pets").AddComponent<FeedRandomAnimal>().Animals = pets;
+		NewTask();
+		var toy = Prop("Toy").AddComponent<FindTask>();
+		NewTask();
+		Prop("Plants").AddComponent<DropPlantTask>();
+		GameObject[] plants = { DropItem("Plant1", Prop("Pot1", forward: 4)), DropItem("Plant2", Prop("Pot2", forward: 5)) };
+		Level.Play();
+
+		play.ThrowBall();
+		Assert.Equal(90f, Player.transform.eulerAngles.y, 2);
+		Assert.True(Level.PlayerAnimator.GetBool("throw"));
+		Wait(1.5f, 0);
 		Assert.True(cat.active);
-		W(4, 0);
+		Wait(4, 0);
 		Assert.Same(cat.catMout, cat.Target.parent);
-		Close(p.cat.transform, Me, 2);
-		W(5, 1);
-		Assert.Single(pets, On);
-		feed.Feed(); feed.Feed();
-		W(3, 2);
-		toy.Picked(); toy.Picked();
-		W(3, 3);
-		foreach (GameObject g in plants) { Hold(g); Pick(); }
-		W(3.1f, 4);
+		AssertWithin(2, play.cat.transform, PlayerPosition);
+		Wait(5, 1);
+		Assert.Single(pets, Shown);
+		feeding.Feed();
+		feeding.Feed();
+		Wait(3, 2);
+		toy.Picked();
+		toy.Picked();
+		Wait(3, 3);
+		foreach (GameObject plant in plants)
+		{
+			PickUp(plant);
+			PressPickup();
+		}
+		Wait(3.1f, 4);
 	}
 
 	[Fact]
-	public void BusStop()
+	public void TheKidsFollowThePlayerToTheBusStopAndTheBusDrivesOff()
 	{
-		T(); GameObject stop = O("Stop", "BusStop");
+		NewTask();
+		GameObject stop = Prop("Stop", "BusStop");
 		stop.AddComponent<BusStopTask>();
-		var bus = O("Bus", z: 20).AddComponent<BussMove>();
-		bus.wheel = new[] { O("Wheel").AddComponent<WheelRotate>() };
-		bus.kids = new[] { O("Kid1", x: 5), O("Kid2", x: -5) };
-		foreach (GameObject k in bus.kids) Npc<SchoolBusNpc>(k);
-		L.Play();
-		P.transform.position = Vector3.forward * 5;
+		var bus = Prop("Bus", forward: 20).AddComponent<BussMove>();
+		bus.wheel = new[] { Prop("Wheel").AddComponent<WheelRotate>() };
+		bus.kids = new[] { Prop("Kid1", right: 5), Prop("Kid2", right: -5) };
+		foreach (GameObject kid in bus.kids) AddWalker<SchoolBusNpc>(kid);
+		Level.Play();
+
+		Player.transform.position = Vector3.forward * 5;
 		Host.Run(2);
-		foreach (GameObject k in bus.kids) { Close(k.transform, Me, 1); In(k, stop); }
-		W(1.1f, 0);
-		Assert.DoesNotContain(bus.kids, On);
+		foreach (GameObject kid in bus.kids)
+		{
+			AssertWithin(1, kid.transform, PlayerPosition);
+			Meet(kid, stop);
+		}
+		Wait(1.1f, 0);
+		Assert.DoesNotContain(bus.kids, Shown);
 		Assert.NotEqual(0f, bus.wheel[0].transform.localEulerAngles.x);
-		float z = bus.transform.position.z;
-		W(1, 0);
-		Assert.Equal(z + 4, bus.transform.position.z, 1);
-		W(2, 1);
+		float busStartZ = bus.transform.position.z;
+		Wait(1, 0);
+		Assert.Equal(busStartZ + 4, bus.transform.position.z, 1);
+		Wait(2, 1);
 	}
 
 	[Fact]
-	public void TvAndPiano()
+	public void TheTvIsWatchedFromTheSofaAndThePianoIsPlayedUntilTheBackButton()
 	{
-		T(); var tv = Add<TvTask>(O("Tv"));
-		var w = O("Sofa").AddComponent<WatchTask>();
-		tv.TvImage = O("Image", on: false); w.finalposition = O("Seat", z: 3).transform;
-		var pp = Add<PlayPiano>(O("Piano2", "UseItem"));
-		pp.targetPosition = pp.transform; pp.Chair = Fx(pp.gameObject);
-		T(); var pt = Add<PianoTask>(O("Piano"));
-		pt.targetPosition = O("Stool", x: 2).transform; pt.Chair = O("Chair", on: false);
-		GameObject ui = L.Menu.PianoUi;
-		var pm = ui.AddComponent<PianoManager>(); pm.Source = ui.AddComponent<AudioSource>();
-		L.Play();
-		Enter(pp.gameObject); Press("use");
-		Assert.True(On(pp.Chair) && On(ui) && Busy);
-		pm.BackButton();
-		Assert.False(On(pp.Chair) || On(ui) || Busy);
-		w.Sit();
-		Assert.Equal("Switch on Tv", D);
-		var sound = tv.GetComponent<AudioSource>();
-		tv.SwitchOnOrOff();
-		Assert.True(On(tv.TvImage) && sound.isPlaying);
-		w.Sit();
-		Assert.True(A.GetBool("sit") && Busy); At(w.finalposition);
-		W(6.1f, 0);
-		Assert.True(A.GetBool("stand") && !Busy);
-		tv.SwitchOnOrOff();
-		Assert.False(On(tv.TvImage) || sound.isPlaying);
-		W(5, 1);
-		pt.PlayPiano();
-		Assert.True(On(pt.Chair) && On(ui) && Busy); At(pt.targetPosition);
-		pm.BackButton();
-		Assert.True(On(pt.Chair) && !On(ui));
-		Assert.StartsWith("Go to", G);
-		W(1.6f, 2);
-		Assert.False(On(pt.Chair));
+		NewTask();
+		var television = AddScript<TvTask>(Prop("Tv"));
+		var sofa = Prop("Sofa").AddComponent<WatchTask>();
+		television.TvImage = Prop("Image", active: false);
+		sofa.finalposition = Prop("Seat", forward: 3).transform;
+		var freePiano = AddScript<PlayPiano>(Prop("Piano2", "UseItem"));
+		freePiano.targetPosition = freePiano.transform;
+		freePiano.Chair = Effect(freePiano.gameObject);
+		NewTask();
+		var piano = AddScript<PianoTask>(Prop("Piano"));
+		piano.targetPosition = Prop("Stool", right: 2).transform;
+		piano.Chair = Prop("Chair", active: false);
+		GameObject pianoUi = Level.Menu.PianoUi;
+		var keyboard = pianoUi.AddComponent<PianoManager>();
+		keyboard.Source = pianoUi.AddComponent<AudioSource>();
+		Level.Play();
+
+		Enter(freePiano.gameObject);
+		Press("use");
+		Assert.True(Shown(freePiano.Chair) && Shown(pianoUi) && PlayerBusy);
+		keyboard.BackButton();
+		Assert.False(Shown(freePiano.Chair) || Shown(pianoUi) || PlayerBusy);
+		sofa.Sit();
+		Assert.Equal("Switch on Tv", Dialog);
+		var sound = television.GetComponent<AudioSource>();
+		television.SwitchOnOrOff();
+		Assert.True(Shown(television.TvImage) && sound.isPlaying);
+		sofa.Sit();
+		Assert.True(Level.PlayerAnimator.GetBool("sit") && PlayerBusy);
+		AssertPlayerAt(sofa.finalposition);
+		Wait(6.1f, 0);
+		Assert.True(Level.PlayerAnimator.GetBool("stand") && !PlayerBusy);
+		television.SwitchOnOrOff();
+		Assert.False(Shown(television.TvImage) || sound.isPlaying);
+		Wait(5, 1);
+		piano.PlayPiano();
+		Assert.True(Shown(piano.Chair) && Shown(pianoUi) && PlayerBusy);
+		AssertPlayerAt(piano.targetPosition);
+		keyboard.BackButton();
+		Assert.True(Shown(piano.Chair) && !Shown(pianoUi));
+		Assert.StartsWith("Go to", Objective);
+		Wait(1.6f, 2);
+		Assert.False(Shown(piano.Chair));
 	}
 
 	[Fact]
-	public void NeighboursTools()
+	public void TheNeighbourWalksHisRoundAndTakesTheToolboxButNotTheHammer()
 	{
-		T(); GameObject n = O("Neighbour"), wrong = O("Hammer", "wrongItem"), box = O("Toolbox", "PickupItem");
-		var walk = Npc<NpcWalk>(n);
-		var nt = n.AddComponent<NeighbourTask>();
-		walk.Positions = new[] { O("P1", x: 4).transform, O("P2", x: 4, z: 4).transform }; nt.ToolPlacement = Fx(n).transform;
+		NewTask();
+		GameObject neighbour = Prop("Neighbour"), hammer = Prop("Hammer", "wrongItem"), toolbox = Prop("Toolbox", "PickupItem");
+		var walk = AddWalker<NpcWalk>(neighbour);
+		var neighbourTask = neighbour.AddComponent<NeighbourTask>();
+		walk.Positions = new[] { Prop("P1", right: 4).transform, Prop("P2", right: 4, forward: 4).transform };
+		neighbourTask.ToolPlacement = Effect(neighbour).transform;
 		Host.Run(1.2f);
-		Close(walk.Positions[0], n.transform.position, .5f);
-		L.Play();
-		Near(walk.Positions[1].position, n.transform.position);
-		In(n, P);
-		Assert.Equal("Can you give me your tools", D);
-		Hold(wrong); In(n, P);
-		Assert.Equal("No ! that's not what i want!", D);
-		Pick(); Hold(box); In(n, P);
-		Assert.Equal("Thanks", D);
-		Assert.True(n.GetComponent<Animator>().GetBool("pick") && Busy);
-		Assert.Same(nt.ToolPlacement, box.transform.parent);
-		W(3.1f, 1);
+		AssertWithin(0.5f, walk.Positions[0], neighbour.transform.position);
+		Level.Play();
+
+		Near(walk.Positions[1].position, neighbour.transform.position);
+		Meet(neighbour, Player);
+		Assert.Equal("Can you give me your tools", Dialog);
+		PickUp(hammer);
+		Meet(neighbour, Player);
+		Assert.Equal("No ! that's not what i want!", Dialog);
+		PressPickup();
+		PickUp(toolbox);
+		Meet(neighbour, Player);
+		Assert.Equal("Thanks", Dialog);
+		Assert.True(neighbour.GetComponent<Animator>().GetBool("pick") && PlayerBusy);
+		Assert.Same(neighbourTask.ToolPlacement, toolbox.transform.parent);
+		Wait(3.1f, 1);
 	}
 
 	[Fact]
-	public void Walkers()
+	public void TheBoyWalksUpToWarnOfTheFireAndTheReaderStopsAtHisBook()
 	{
-		T(); Npc<BoyFire>(O("Boy", z: 10)).Target = P.transform;
-		var book = Npc<BookFind>(O("Reader", x: 10)); book.Target = O("Book").transform;
+		NewTask();
+		AddWalker<BoyFire>(Prop("Boy", forward: 10)).Target = Player.transform;
+		var reader = AddWalker<BookFind>(Prop("Reader", right: 10));
+		reader.Target = Prop("Book").transform;
 		Host.Run(2.5f);
-		Assert.Equal("There is fire in the kitchen", D);
-		Assert.False(book.active);
+		Assert.Equal("There is fire in the kitchen", Dialog);
+		Assert.False(reader.active);
 		Host.Run(3);
-		Assert.Equal("", D);
+		Assert.Equal("", Dialog);
 	}
 }
