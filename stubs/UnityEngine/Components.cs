@@ -37,7 +37,7 @@ namespace UnityEngine
 		// Host side: reading what the scripts set.
 		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
 		public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
-		public string playedState { get; private set; }
+		internal string playedState;
 		public Vector3 GetIKPosition(AvatarIKGoal goal) => Goal(goal).pos;
 		public float GetIKPositionWeight(AvatarIKGoal goal) => Goal(goal).posWeight;
 		internal Vector3 lookAt;
@@ -138,11 +138,11 @@ namespace UnityEngine
 	{
 		internal static Vector3 mouse;
 		internal static bool mouseDown;
-		internal static readonly HashSet<string> buttons = new HashSet<string>();
-		internal static void Clear() { mouse = Vector3.zero; mouseDown = false; buttons.Clear(); }
+		internal static void Clear() { mouse = Vector3.zero; mouseDown = false; }
 		public static Vector3 mousePosition => mouse;
-		public static bool GetButton(string buttonName) => buttons.Contains(buttonName);
-		public static bool GetKey(KeyCode key) => buttons.Contains("key:" + key);
+		// A touch device: no keyboard or gamepad buttons are ever held.
+		public static bool GetButton(string buttonName) => false;
+		public static bool GetKey(KeyCode key) => false;
 		public static bool GetMouseButton(int button) => button == 0 && mouseDown;
 	}
 

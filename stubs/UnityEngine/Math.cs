@@ -331,8 +331,6 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random();
 
-		internal static void Seed(int seed) => rng = new System.Random(seed);
-
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 
 		public static Vector3 insideUnitSphere

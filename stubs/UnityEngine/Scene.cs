@@ -328,9 +328,6 @@ namespace UnityEngine
 		/// <summary>Sets the mouse position (screen pixels, ScreenWidth x ScreenHeight) and whether button 0 is down.</summary>
 		public static void SetMouse(Vector3 position, bool buttonDown) { Input.mouse = position; Input.mouseDown = buttonDown; }
 		public const float ScreenWidth = 1920f, ScreenHeight = 1080f;
-		/// <summary>Holds an input button (Input.GetButton) or key down, or lets it go.</summary>
-		public static void SetButton(string buttonName, bool down) { if (down) Input.buttons.Add(buttonName); else Input.buttons.Remove(buttonName); }
-		public static void SetKey(KeyCode key, bool down) => SetButton("key:" + key, down);
 		/// <summary>This machine's memory as SystemInfo reports it (0: the real size).</summary>
 		public static void SetMemorySize(int megabytes) => SystemInfo.memory = megabytes;
 	}
