@@ -84,8 +84,8 @@ static class Program
 		bubble.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
 		GameObject panel = Obj("Panel", bubble);
 		panel.AddComponent<RectTransform>();
-		panel.AddComponent<ChatPanel>()._text = Obj("Text", panel).AddComponent<Text>();
 		Obj("Tail", Obj("Bubble", panel));
+		panel.AddComponent<ChatPanel>()._text = Obj("Text", panel).AddComponent<Text>();
 		Host.Register("prefabs/ChatBubble", bubble);
 		chat.AddComponent<ChatManager>().Dialog = bubble;
 

@@ -103,7 +103,13 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public Material material { get; set; }
+		Material shared, own;
+		// The engine gives each renderer its own copy of its material on first read.
+		public Material material
+		{
+			get => own ?? (shared == null ? null : own = new Material { name = shared.name + " (Instance)", color = shared.color, mainTextureOffset = shared.mainTextureOffset });
+			set { shared = value; own = null; }
+		}
 		public Material[] materials { get; set; } = new Material[0];
 	}
 	public class MeshRenderer : Renderer { }

@@ -120,7 +120,10 @@ namespace UnityEngine
 		{
 			if (isKinematic) return;
 			if (useGravity) velocity = velocity + Vector3.down * (9.81f * dt);
-			transform.position = transform.position + velocity * dt;
+			Vector3 from = transform.position, to = from + velocity * dt;
+			// A falling body comes to rest on the ground plane y = 0.
+			if (useGravity && from.y >= 0f && to.y <= 0f) { to.y = 0f; velocity = Vector3.zero; }
+			transform.position = to;
 		}
 	}
 
@@ -225,7 +228,7 @@ namespace UnityEngine
 	{
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
-			hit = new NavMeshHit { position = sourcePosition };
+			hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0f, sourcePosition.z) };
 			return true;
 		}
 	}

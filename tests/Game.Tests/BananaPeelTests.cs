@@ -69,7 +69,7 @@ public class BananaPeelTests : GameTest
 		Assert.Equal(new Vector3(5, 0, 1), teacher.GetComponent<NavMeshAgent>().destination);
 
 		Host.Run(1f);
-		Assert.True(teacher.transform.position.x < 15f);
+		Assert.True(teacher.transform.position.x < 15f && peel.transform.position.y == 0f);
 		peel.SendMessage("OnTriggerEnter", teacher.GetComponent<Collider>());
 		peel.SendMessage("OnTriggerEnter", teacher.GetComponent<Collider>());
 		Assert.True(teacher.GetComponent<Animator>().GetBool("fall") && level.PlayerAnimator.GetBool("laughing"));

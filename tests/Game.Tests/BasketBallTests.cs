@@ -36,8 +36,10 @@ public class BasketBallTests : GameTest
 		meter.ChangeSpeed = 0.5f;
 		meter.defaultPosition = Obj("DefaultPosition", court, y: 1, z: 7).transform;
 		meter.basketBall = ballObj;
-		(checkOne = Obj("CheckOne", task)).AddComponent<BasketBallCheckOne>();
-		(checkTwo = Obj("CheckTwo", task)).AddComponent<BasketBallCheckTwo>();
+		// The hoop's two checks, on the way down of a green-band throw.
+		(checkOne = Obj("CheckOne", task, y: 3, z: 15.6f)).AddComponent<BasketBallCheckOne>();
+		(checkTwo = Obj("CheckTwo", task, y: 2.6f, z: 16.1f)).AddComponent<BasketBallCheckTwo>();
+		checkOne.AddComponent<SphereCollider>().radius = checkTwo.AddComponent<SphereCollider>().radius = 0.3f;
 		level.Play();
 		level.Player.SendMessage("OnTriggerEnter", trigger.GetComponent<Collider>());
 		level.Menu.OnButtonPress("use");
@@ -45,14 +47,18 @@ public class BasketBallTests : GameTest
 
 	string Dialog => level.Tutorial.Dialog.transform.GetChild(0).GetComponent<Text>().text;
 
-	/// <summary>Lets the meter run, taps throw and passes the ball through the given checks.</summary>
+	/// <summary>Lets the meter run, taps throw and, as the engine's physics, delivers the checks the ball flies through.</summary>
 	void Shoot(float meterSeconds, params GameObject[] checks)
 	{
 		Host.Run(meterSeconds);
 		meter.StopMeter();
-		Host.Run(0.6f);
 		Pass(checks);
-		Host.Run(3.5f);
+		for (int frame = 0; frame < 205; frame++)
+		{
+			Host.Step();
+			foreach (Collider check in Physics.OverlapSphere(ballObj.transform.position, 0.12f))
+				if (check.gameObject == checkOne || check.gameObject == checkTwo) Pass(check.gameObject);
+		}
 	}
 
 	void Pass(params GameObject[] checks)
@@ -78,24 +84,18 @@ public class BasketBallTests : GameTest
 		Host.Run(1.1f);
 		Assert.InRange(meter.Meter, 0f, 0.1f);
 
-		Host.Run(1.4f);
-		meter.StopMeter();
-		Host.Run(0.6f);
+		Shoot(1.4f);
 		Assert.Equal(7.5f, ball.Force);
-		Assert.Equal(7.5f, ballObj.GetComponent<Rigidbody>().velocity.z, 2);
 		Assert.Equal("Tries : 1/5", meter.Shoots.text);
-		Pass(checkOne, checkTwo);
-		Host.Step();
 		Assert.Equal("Score : 1/5", meter.Score.text);
 		Assert.NotNull(GameObject.Find("Perfect(Clone)"));
-		Host.Run(3.5f);
 		Assert.Equal(new Vector3(0, 1, 7), ballObj.transform.position);
 		Assert.True(ballObj.GetComponent<Rigidbody>().isKinematic);
 
-		Shoot(1.5f, checkOne, checkTwo);
 		Shoot(1.5f);
+		Shoot(1f);
+		Shoot(1f);
 		Shoot(1.5f);
-		Shoot(1.5f, checkOne, checkTwo);
 		Assert.Equal("Score : 3/5", meter.Score.text);
 		Assert.False(canvas.activeInHierarchy);
 		Assert.Equal(5, UserPrefs.CurrentXpPoints);
@@ -110,11 +110,11 @@ public class BasketBallTests : GameTest
 		Shoot(9f);
 		Assert.Equal(5f, ball.Force, 1);
 		Assert.NotNull(GameObject.Find("Fail(Clone)"));
-		Shoot(1.5f, checkTwo, checkOne);
+		Shoot(1f, checkTwo, checkOne);
 		Assert.Equal("Score : 0/5", meter.Score.text);
-		Shoot(1.5f, checkOne, checkTwo);
-		Shoot(1.5f, checkOne, checkTwo);
 		Shoot(1.5f);
+		Shoot(1.5f);
+		Shoot(1f);
 		Assert.Equal("Score : 2/5", meter.Score.text);
 		Assert.False(canvas.activeInHierarchy);
 		Assert.False(throwButton.gameObject.activeInHierarchy);

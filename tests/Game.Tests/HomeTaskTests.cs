@@ -202,7 +202,7 @@ public class HomeTaskTests : InteractionTest
 		var carWash = Prop("CarWash").AddComponent<CleanCarTask>();
 		carWash.Car = Prop("Car");
 		carWash.Car.AddComponent<MeshRenderer>();
-		carWash.CleanMaterial = new Material();
+		carWash.CleanMaterial = new Material { name = "Clean" };
 		carWash.finalposition = Prop("AtCar", right: 2).transform;
 		Level.Play();
 
@@ -223,7 +223,7 @@ public class HomeTaskTests : InteractionTest
 		Assert.True(Shown(foam));
 		AssertPlayerAt(carWash.finalposition);
 		Wait(6.1f, 2);
-		Assert.Same(carWash.CleanMaterial, carWash.Car.GetComponent<MeshRenderer>().material);
+		Assert.Equal("Clean (Instance)", carWash.Car.GetComponent<MeshRenderer>().material.name);
 	}
 
 	[Fact]

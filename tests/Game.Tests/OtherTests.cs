@@ -86,11 +86,14 @@ public class TouchTests : GameTest
 		return new Vector3(v.x * Host.ScreenWidth, v.y * Host.ScreenHeight, 0);
 	}
 
+	static readonly Color Blue = new Color(0.23529412f, 0.56078434f, 0.7882353f);
+	readonly Material shared = new Material { color = Blue };
+
 	GameObject Cube(float x)
 	{
 		GameObject cube = Obj("Cube", x: x, z: 6);
 		cube.AddComponent<BoxCollider>();
-		cube.AddComponent<MeshRenderer>().material = new Material { color = new Color(0.23529412f, 0.56078434f, 0.7882353f) };
+		cube.AddComponent<MeshRenderer>().material = shared;
 		return cube;
 	}
 
@@ -103,9 +106,10 @@ public class TouchTests : GameTest
 
 		EasyTouch.RaiseSimpleTap(0, Screen(first));
 		Assert.Equal(Color.red, first.GetComponent<Renderer>().material.color);
+		Assert.Equal(Blue, second.GetComponent<Renderer>().material.color);
 		EasyTouch.RaiseSimpleTap(0, Screen(second));
 		Assert.Equal(Color.red, second.GetComponent<Renderer>().material.color);
-		Assert.Equal(new Color(0.23529412f, 0.56078434f, 0.7882353f), first.GetComponent<Renderer>().material.color);
+		Assert.Equal(Blue, first.GetComponent<Renderer>().material.color);
 	}
 
 	[Fact]
@@ -169,7 +173,7 @@ public class CameraTests : GameTest
 		GameObject cam = Obj("Camera");
 		var follow = cam.AddComponent<SmoothFollow>();
 		follow.RotationY = 30;
-		Material actual = new Material(), glow = new Material(), hair = new Material(), glowHair = new Material();
+		Material actual = new Material { name = "actual" }, glow = new Material { name = "glow" }, hair = new Material(), glowHair = new Material();
 		CameraHitCheck Check(string name)
 		{
 			var check = Obj(name).AddComponent<CameraHitCheck>();
@@ -187,7 +191,7 @@ public class CameraTests : GameTest
 		Assert.Equal(30f, girl.transform.localEulerAngles.y, 1);
 
 		girl.gameObject.SendMessage("OnTriggerEnter", house);
-		Assert.Same(glow, girl.Girl.material);
+		Assert.Equal("glow (Instance)", girl.Girl.material.name);
 		Assert.Equal(2f, follow.LerpDistance);
 		boy.gameObject.SendMessage("OnTriggerEnter", house);
 		Assert.Same(glow, boy.Girl.materials[0]);
@@ -195,7 +199,7 @@ public class CameraTests : GameTest
 
 		girl.gameObject.SendMessage("OnTriggerExit", house);
 		boy.gameObject.SendMessage("OnTriggerExit", house);
-		Assert.Same(actual, girl.Girl.material);
+		Assert.Equal("actual (Instance)", girl.Girl.material.name);
 		Assert.Same(hair, boy.Girl.materials[3]);
 		Assert.Equal(3.7f, follow.LerpDistance);
 	}
@@ -273,11 +277,11 @@ public class SmallBehaviourTests : GameTest
 	public void TextureScrollsLeft()
 	{
 		GameObject screen = Obj("Screen");
-		var material = new Material();
-		screen.AddComponent<MeshRenderer>().material = material;
+		var renderer = screen.AddComponent<MeshRenderer>();
+		renderer.material = new Material();
 		screen.AddComponent<TextureAnimation>();
 		Host.Run(1f);
-		Assert.Equal(1f - 0.22f, material.mainTextureOffset.x, 3);
+		Assert.Equal(1f - 0.22f, renderer.material.mainTextureOffset.x, 3);
 	}
 
 	[Fact]

@@ -218,6 +218,7 @@ public class StudentTests : GameTest
 		ai.wanderRadius = 6;
 		Host.Step();
 		Vector3 goal = agent.destination;
+		Assert.Equal(0f, goal.y);
 		Assert.Equal(1f, Motion(walker));
 		Host.Run(3f);
 		Assert.True(Near(goal, walker.transform.position, 0.02f));
@@ -226,6 +227,6 @@ public class StudentTests : GameTest
 		ai.enableNavmesh = true;
 		Host.Step();
 		Assert.NotEqual(goal, agent.destination);
-		Assert.True(Vector3.Distance(goal, agent.destination) <= 6f);
+		Assert.True(Vector3.Distance(goal, agent.destination) <= 6f && agent.destination.y == 0f);
 	}
 }
