@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Tracks cafeteria quest flags.
+/// Tracks cafeteria quest flags; isBullyBeaten starts true here.
 /// </summary>
 public class CafeteriaLevel : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class CafeteriaLevel : MonoBehaviour
     {
         isFoodGivenToFriend = false;
         isMoneyDrawnFromATM = false;
-        isBullyBeaten = false;
+        isBullyBeaten = true;
     }
 	
 	/// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Scene loads, saved level progress and the level result screens.
+/// Scene loads, saved level progress and the level result screens, which pause the game.
 /// </summary>
 public class GameManager : SingeltonBase<GameManager>
 {
@@ -55,10 +55,12 @@ public class GameManager : SingeltonBase<GameManager>
 	public void LevelComplete()
 	{
 		Instantiate(Resources.Load("uGUIMenus/LevelComplete"));
+		Time.timeScale = 0;
 	}
 
 	public void LevelFail()
 	{
 		Instantiate(Resources.Load("uGUIMenus/LevelFail"));
+		Time.timeScale = 0;
 	}
 }

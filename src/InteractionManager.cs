@@ -67,6 +67,7 @@ public class InteractionManager : MonoBehaviour {
         if ((c.gameObject.CompareTag("OpenItem"))  && !isDoorOpened)
         {
             ToOpen = c.gameObject;
+            ShowOpenTutorial();
             if (ToOpen.name.ToLower().Contains("conference"))
             {
                 // Both this bell hint and the fire alarm branch below can run on the same entry if
@@ -128,6 +129,7 @@ public class InteractionManager : MonoBehaviour {
 		// Bullies never get Talk or Help; they get Attack instead, so the two branches below are
 		// exclusive for one NPC.
 		if(c.gameObject.CompareTag("NPC") && ToTalk == null && c.GetComponent<AnimalBehaviour>() && !c.GetComponent<AnimalBehaviour>().isBully) {
+			ShowTalkTutorial();
 			SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.TalkButton, true);
 			ToTalk = c.gameObject;
 		}
@@ -187,6 +189,7 @@ public class InteractionManager : MonoBehaviour {
 		
 		// Leaving any NPC clears talk, help and hit targets, but the attack button stays visible.
 		if(c.gameObject.CompareTag("NPC")) {
+			HideTalkTutorial();
 			SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.TalkButton, false);
 			SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.HelpButton, false);
 			talking = false;

@@ -152,6 +152,7 @@ public class JarMix : MonoBehaviour {
 			
 			targetJar.GetComponent<JarMix>().chemicalName = "H2SO4";
 			FindObjectOfType<LabExperimentTrigger>().Experiment_Completed();
+			FindObjectOfType<LabExperimentTrigger>().OnEnd();
 		}
 
 		else

@@ -252,7 +252,7 @@ public class MenuItemInteraction : MonoBehaviour {
                 SingletonForScripts<TutorialManager>.Instance.DialogBox(true, "Fetch Erasers from Admin Office",4f);
             }
         }
-        if (ItManager.ToUse.GetComponent<OpenBehaviour>())
+        if (ItManager.ToUse.GetComponent<OpenBehaviour>() && FindObjectOfType<PasteNoteInCrushLocker>())
         {
             Debug.Log("TeacherLocker");
             ItManager.ToUse.GetComponent<OpenBehaviour>().open = true;

@@ -116,16 +116,12 @@ public class CafeteriaTests : GameTest
 	}
 
 	[Fact]
-	public void TheAtmWaitsForTheBullyAndTheChipsForTheMoney()
+	public void TheAtmOpensBeforeTheBullyIsBeaten()
 	{
-		Enter(atm);
-		level.Menu.OnButtonPress("use");
-		Assert.False(passCode.activeInHierarchy);
-		Assert.Equal("First Beat the bully to get Atm card", Dialog(level));
-
-		PickChips("First Draw some money from ATM");
-		Assert.False(handOver.GetComponent<Collider>().enabled);
-		Assert.False(handOver.transform.GetChild(0).gameObject.activeInHierarchy);
+		DrawMoney("RRRR");
+		Assert.True(cafeteria.isMoneyDrawnFromATM);
+		PickChips("Now go to Caferia and buy some Chips");
+		Assert.True(handOver.GetComponent<Collider>().enabled);
 	}
 
 	[Fact]
@@ -139,5 +135,8 @@ public class CafeteriaTests : GameTest
 		Assert.DoesNotContain("GamePlay:LevelFailed", Log.ToString());
 		Host.Run(3f);
 		Assert.Contains("GamePlay:LevelFailed:18", Log.ToString());
+		PickChips("First Draw some money from ATM");
+		Assert.False(handOver.GetComponent<Collider>().enabled);
+		Assert.False(handOver.transform.GetChild(0).gameObject.activeInHierarchy);
 	}
 }

@@ -17,8 +17,8 @@ public class CommentPaperTests : GameTest
 		paper.AddComponent<BoxCollider>();
 		placement = Obj("CommentPlacement", task, z: 4);
 		var trigger = placement.AddComponent<CommentPlacement>();
-		oldTeacher = trigger.TeacherOld = Obj("Teacher", task, z: 14);
-		teacher = trigger.TeacherNew = Obj("TeacherChasing", task, active: false, z: 14);
+		oldTeacher = trigger.TeacherOld = Obj("Teacher", task, z: 30);
+		teacher = trigger.TeacherNew = Obj("TeacherChasing", task, active: false, z: 30);
 		teacher.AddComponent<NavMeshAgent>();
 		teacher.AddComponent<Animator>();
 		chaser = teacher.AddComponent<NPCFollow>();
@@ -59,6 +59,10 @@ public class CommentPaperTests : GameTest
 		Assert.True(level.PlayerAnimator.GetBool("laughing"));
 		Assert.Contains(SoundManager.Instance.GetComponent<AudioSource>().played, c => c.name == "PLAYERLAUGHING");
 		Assert.Contains("GamePlay:LevelComplete:5", Log.ToString());
+		Host.Run(20f);
+		Assert.NotNull(GameObject.FindWithTag("LevelComplete"));
+		Assert.Null(GameObject.FindWithTag("LevelFail"));
+		Assert.DoesNotContain("GamePlay:LevelFailed", Log.ToString());
 	}
 
 	[Fact]
@@ -70,7 +74,7 @@ public class CommentPaperTests : GameTest
 		Host.Run(2.5f);
 		Assert.DoesNotContain("GamePlay:LevelFailed", Log.ToString());
 
-		Host.Run(2.5f);
+		Host.Run(7f);
 		Assert.True(Vector3.Distance(teacher.transform.position, level.Player.transform.position) < 1.5f);
 		Assert.Contains("GamePlay:LevelFailed:5", Log.ToString());
 		Assert.True(level.PlayerAnimator.GetBool("failure"));

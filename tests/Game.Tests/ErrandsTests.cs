@@ -58,21 +58,18 @@ public class ErrandsTests : SchoolLevelTest
 	}
 
 	[Fact]
-	public void TheCrowbarOpensTheLocker()
+	public void TheLockerAsksForTheCrowbarAndOpensWithIt()
 	{
 		OpenBehaviour locker = Locker();
+		Use(locker.gameObject);
+		Assert.True(DialogText == "Find Crowbar" && Help == 1 && !locker.open);
+		Exit(locker.gameObject);
 		Pick(Item("Crowbar", "PickupItem"));
 		Assert.Equal(2, Help);
 		Use(locker.gameObject);
 		Assert.True(Xp == 5 && locker.open && !On(locker.TargetObj.gameObject));
 		CompletesAfter(2);
-	}
-
-	[Fact]
-	public void WithoutTheCrowbarTheLockerAsksForIt()
-	{
-		Use(Locker().gameObject);
-		Assert.True(DialogText == "Find Crowbar" && Help == 1);
+		Assert.DoesNotContain("Exception", Log.ToString());
 	}
 
 	[Fact]

@@ -14,7 +14,7 @@ public abstract class InteractionTest : GameTest
 		foreach (GameObject button in new[] { Refs.Use, Refs.Pickup, Refs.Talk, Refs.Help, Refs.Open, Refs.Attack }) button.SetActive(false);
 	}
 
-	protected static GameObject Item(string name, string tag)
+	internal static GameObject Item(string name, string tag)
 	{
 		GameObject item = Obj(name, null, tag);
 		item.AddComponent<BoxCollider>();
@@ -22,7 +22,7 @@ public abstract class InteractionTest : GameTest
 	}
 
 	/// <summary>A door trigger ("OpenItem") whose leaf swings to target_Rotation 90.</summary>
-	protected static OpenBehaviour Door(string name)
+	internal static OpenBehaviour Door(string name)
 	{
 		OpenBehaviour door = Item(name, "OpenItem").AddComponent<OpenBehaviour>();
 		door.TargetObj = Obj("Leaf", door.gameObject).transform;
@@ -30,7 +30,7 @@ public abstract class InteractionTest : GameTest
 		return door;
 	}
 
-	protected static GameObject Npc(string name, bool bully, float z = 3)
+	internal static GameObject Npc(string name, bool bully, float z = 3)
 	{
 		GameObject npc = Obj(name, null, "NPC", z: z);
 		npc.AddComponent<NavMeshAgent>();

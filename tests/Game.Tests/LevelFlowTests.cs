@@ -49,6 +49,7 @@ public class LevelFlowTests : GameTest
 		Assert.Null(GameObject.FindWithTag("LevelComplete"));
 		Host.Run(0.2f);
 		Assert.NotNull(GameObject.FindWithTag("LevelComplete"));
+		Assert.Equal(0f, Time.timeScale);
 	}
 
 	[Fact]

@@ -82,15 +82,16 @@ public class MixChemicalsTests : GameTest
 		Host.Run(2f);
 		Assert.Null(GameObject.Find("H2Jar"));
 
-		Click(so3);
 		Click(o2);
+		Click(so3);
 		Host.Run(6f);
-		Assert.True(Shown(o2, "H2SO4") && !Shown(o2, "H2O"));
-		Assert.Equal("H2SO4", o2.GetComponent<JarMix>().chemicalName);
+		Assert.True(Shown(so3, "H2SO4") && !Shown(so3, "SO3"));
+		Assert.Equal("H2SO4", so3.GetComponent<JarMix>().chemicalName);
 		UserPrefs.Load();
 		Assert.Equal(5, UserPrefs.CurrentXpPoints);
 		Assert.Equal("Your teacher will be coming down shortly. Run away!", level.Objectives.ObjectiveText.text);
 		Assert.DoesNotContain("GamePlay:LevelFailed", Log.ToString());
+		Assert.Contains("GamePlay:LevelComplete:2", Log.ToString());
 	}
 
 	[Fact]

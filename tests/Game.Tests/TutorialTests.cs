@@ -45,4 +45,22 @@ public class TutorialTests : GameTest
 		Assert.False(tutorial.Joystick.activeInHierarchy);
 		Assert.True(tutorial.Swipe.activeInHierarchy);
 	}
+
+	[Theory]
+	[InlineData(1, true)]
+	[InlineData(3, false)]
+	public void TheFirstLevelsHintOpenAtADoorAndTalkAtAClassmate(int levelIndex, bool shown)
+	{
+		var level = new LevelScene(levelIndex).Play();
+		GameObject door = InteractionTest.Door("ClassDoor").gameObject, friend = InteractionTest.Npc("Friend", false);
+		void Meet(GameObject other, string message) => level.Player.SendMessage(message, other.GetComponent<Collider>());
+		Meet(door, "OnTriggerEnter");
+		Assert.Equal(shown, level.Tutorial.Open.activeInHierarchy);
+		Meet(door, "OnTriggerExit");
+		Meet(friend, "OnTriggerEnter");
+		Assert.Equal(shown, level.Tutorial.TalkTut.activeInHierarchy);
+		Assert.False(level.Tutorial.Open.activeInHierarchy);
+		Meet(friend, "OnTriggerExit");
+		Assert.False(level.Tutorial.TalkTut.activeInHierarchy);
+	}
 }
