@@ -218,7 +218,8 @@ public class ATMBehaviour : MonoBehaviour
         }
         else
         {
-            FindObjectOfType<CafeteriaLevel>().ATMCanvas.SetActive(false);
+            if (FindObjectOfType<CafeteriaLevel>())
+                FindObjectOfType<CafeteriaLevel>().ATMCanvas.SetActive(false);
             StartCoroutine(SetLevelFail(0.2f));
         }
     }

@@ -123,8 +123,9 @@ public class DanceMoves : MonoBehaviour
             }
             return;
         }
-        // A button press does not advance currentMove or pick a new target; only the timeout in
-        // Update does.
+        // A button press ends the round: like the timeout in Update, it advances currentMove and
+        // picks the next target.
+        currentMove++;
         if (PlayerMove == TargetMove)
         {
             Debug.Log("Perfect");
@@ -132,6 +133,7 @@ public class DanceMoves : MonoBehaviour
             currentTime = 0;
             Instantiate(Resources.Load("Effects/Perfect"));
             SingletonForScripts<TutorialManager>.Instance.DialogBox(false, TargetMove.ToString(), 1f);
+            SetCurrentMove(Random.Range(0, 3));
             if (currentMove >= TotalMoves)
             {
                 danceFinish = true;
@@ -143,6 +145,7 @@ public class DanceMoves : MonoBehaviour
             currentTime = 0;
             Instantiate(Resources.Load("Effects/Fail"));
             SingletonForScripts<TutorialManager>.Instance.DialogBox(false, TargetMove.ToString(), 1f);
+            SetCurrentMove(Random.Range(0, 3));
             if (currentMove >= TotalMoves)
             {
                 danceFinish = true;

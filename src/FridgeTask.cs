@@ -9,16 +9,14 @@ public class FridgeTask : MonoBehaviour {
 	public bool isOPen;
 
 	/// <summary>
-	/// Each call toggles the state. The meat collider is enabled 1 second after opening and
-	/// disabled at once on closing.
+	/// Each call toggles the state. The meat collider is enabled 1 second after opening, if the
+	/// door is still open then, and disabled at once on closing.
 	/// </summary>
 	public void Open()
 	{
 		isOPen = !isOPen;
 
 		if (isOPen) {
-			// Closing within 1 second does not cancel this Invoke, so the collider can end up
-			// enabled while the door is closed.
 			Invoke ("Active", 1f);
 		} else {
 			MeatColliderActive.enabled = false;
@@ -27,7 +25,7 @@ public class FridgeTask : MonoBehaviour {
 
 	void Active()
 	{
-		MeatColliderActive.enabled = true;
+		MeatColliderActive.enabled = isOPen;
 	}
 
 }

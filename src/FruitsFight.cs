@@ -60,7 +60,7 @@ public class FruitsFight : MonoBehaviour
         
         foreach(var col in currentFruit.GetComponents<BoxCollider>())
 		{
-            col.GetComponent<BoxCollider>().enabled = true;
+            col.enabled = true;
 		}
 
         currentFruit.GetComponent<FruitScript>()._col.enabled = true;

@@ -138,7 +138,7 @@ public class FruitsFightNpcController : MonoBehaviour
 
         foreach (var col in fruitTarget.GetComponents<BoxCollider>())
         {
-            col.GetComponent<BoxCollider>().enabled = true;
+            col.enabled = true;
         }
 
         fruitTarget.GetComponent<FruitScript>()._col.enabled = true;

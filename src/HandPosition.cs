@@ -67,7 +67,8 @@ public class HandPosition:MonoBehaviour
 
 		SingeltonBase<SoundManager>.Instance.playOtherSound(4);
 
-		// Set here and cleared at the end of PickInHand. The janitor return below leaves it set.
+		// Set here and cleared at the end of PickInHand; the returns below, which play no pick,
+		// clear it themselves.
 		GetComponent<InteractionManager>().isBussyinPicking = true;
 		if (!Grabbed) {
 			lookRotate = true;
@@ -75,6 +76,7 @@ public class HandPosition:MonoBehaviour
 		if(JanitorisAround)
 		{
 			SingletonForScripts<TutorialManager>.Instance.DialogBox(true,"Janitor is There",2f);
+			GetComponent<InteractionManager>().isBussyinPicking = lookRotate = false;
 			return;
 		}
 		// A wrongItem only plays the pick animation and never advances objectives.
@@ -110,6 +112,8 @@ public class HandPosition:MonoBehaviour
 				else
 				{
 					SingletonForScripts<TutorialManager>.Instance.DialogBox(true,"First Draw some money from ATM",3f);
+					GetComponent<InteractionManager>().isBussyinPicking = lookRotate = false;
+					return;
 				}
 			}
 			if(GetComponent<InteractionManager>().ToPickUp.gameObject.name.ToLower().Contains("soap"))
@@ -346,7 +350,7 @@ public class HandPosition:MonoBehaviour
 				g.GetComponent<Rigidbody>().useGravity=false;
 				foreach(BoxCollider b in g.GetComponents<BoxCollider>())
 				{
-					b.GetComponent<BoxCollider>().enabled=false;
+					b.enabled=false;
 				}
 			
 				

@@ -320,6 +320,7 @@ public class InteractionManager : MonoBehaviour {
 		SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.UseButton, false);
 		SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.PickupButton, false);
 		SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.TalkButton, false);
+		SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.HelpButton, false);
 
         SingletonForScripts<References>.Instance.ShowHideButton(ButtonType.AttackButton, false);
 		HideOpenTutorial();

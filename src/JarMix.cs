@@ -57,12 +57,12 @@ public class JarMix : MonoBehaviour {
 		if(Picked)
 		{
 			// While picked the jar is raised toward y 5.3, with x and z kept.
-			gameObject.transform.position = Vector3.Lerp(gameObject.transform.position,new Vector3(gameObject.transform.position.x,5.3f,gameObject.transform.position.z),Time.fixedTime * speed);
+			gameObject.transform.position = Vector3.Lerp(gameObject.transform.position,new Vector3(gameObject.transform.position.x,5.3f,gameObject.transform.position.z),Time.deltaTime * speed);
 		}
 		if(!Picked)
 		{
-			gameObject.transform.position = Vector3.Lerp(gameObject.transform.position,startPosition,Time.fixedTime * speed);
-			gameObject.transform.eulerAngles = Vector3.Lerp(gameObject.transform.eulerAngles,startRotation ,Time.fixedTime * speed);
+			gameObject.transform.position = Vector3.Lerp(gameObject.transform.position,startPosition,Time.deltaTime * speed);
+			gameObject.transform.eulerAngles = Vector3.Lerp(gameObject.transform.eulerAngles,startRotation ,Time.deltaTime * speed);
 		}
 	
 	}

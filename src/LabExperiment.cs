@@ -9,6 +9,7 @@ public class LabExperiment : MonoBehaviour {
 	public GameObject TargetJar;
 
 	public Camera ExperimentCam;
+	bool wasPressed;
 
 
 	// Use this for initialization
@@ -20,11 +21,12 @@ public class LabExperiment : MonoBehaviour {
 	void Update () {
 
 
-		// The button is reported every frame while held, so a long press raycasts repeatedly.
-		if(Input.GetMouseButton(0))
+		// The button is reported every frame while held, so only the frame it goes down casts.
+		if(Input.GetMouseButton(0) && !wasPressed)
 		{
 			RayCast();
 		}
+		wasPressed = Input.GetMouseButton(0);
 	}
 
 

@@ -12,10 +12,11 @@ public class LawnMowerTask : MonoBehaviour {
 	public GameObject Smoke;
 
 	private GameObject _player;
+	private bool objectiveDone;
 
 	/// <summary>
-	/// The same call toggles the mower. Attaching happens after 1 second and advances the objective
-	/// then. Detaching is immediate.
+	/// The same call toggles the mower. Attaching happens after 1 second and, the first time,
+	/// advances the objective then. Detaching is immediate.
 	/// </summary>
 	public void AttachWithPlayer(GameObject player)
 	{
@@ -44,7 +45,9 @@ public class LawnMowerTask : MonoBehaviour {
 
 	public void Attach()
 	{
-		SingletonForScripts<ObjectiveManager>.Instance.NextObjective();
+		if (!objectiveDone)
+			SingletonForScripts<ObjectiveManager>.Instance.NextObjective();
+		objectiveDone = true;
 		_player.GetComponent<HandPosition>().lookRotate = false; // look rotate will be false;
 		transform.SetParent (_player.transform);
 		setPosition ();

@@ -130,6 +130,9 @@ public class LockerRoomNpcBehaviour : MonoBehaviour {
 
             if(CurrentObject.GetComponent<AnimalBehaviour>()) { CurrentObject.GetComponent<AnimalBehaviour>().LookRotation(transform); }
         }
+        // Bullies stay put: only other NPCs walk between points.
+        if (isBully)
+            return;
 
         // Within 1.2 units counts as arrived. It pauses only while someone is in range, for up to
         // WaitForSecond seconds in total. For example, 3 seconds is about 180 frames at 60 fps.

@@ -41,6 +41,7 @@ public class MeetingTask : MonoBehaviour
       
     void EndTask()
     {
+        player.GetComponent<PlayerController>().isBusy = false;
         FindObjectOfType<QuestSystem>().TaskComplete();
     }
 }

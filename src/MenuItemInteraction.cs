@@ -76,8 +76,10 @@ public class MenuItemInteraction : MonoBehaviour {
                 ItManager.ToPickUp.GetComponent<DropTask>().Drop();
             }
         }
-        // From here on ToUse is dereferenced without a null check, so this method assumes a use
-        // target is set.
+        // Every handler below acts on or through the use target, so without one there is nothing
+        // more to do.
+        if (!ItManager.ToUse)
+            return;
         if (ItManager.ToUse.GetComponent<ElectricBell>())
         {
             ItManager.ToUse.GetComponent<ElectricBell>().RingBell();
@@ -161,8 +163,8 @@ public class MenuItemInteraction : MonoBehaviour {
 			ItManager.ToUse.GetComponent<BellTask> ().RingBell ();
 		}
         // Holding a crowbar opens the locker and gives 5 XP; otherwise the objective advances
-        // once, guarded by HelpIndex going from 0 to 1.
-        if (FindObjectOfType<LockerRoom>() )
+        // once, guarded by HelpIndex going from 0 to 1. Only a target that opens counts.
+        if (FindObjectOfType<LockerRoom>() && ItManager.ToUse.GetComponent<OpenBehaviour>())
         {
             
             if (ItManager.ToPickUp)
@@ -185,8 +187,8 @@ public class MenuItemInteraction : MonoBehaviour {
             }
         }
         // Holding the medical box completes the fetch; with empty hands the NPC asks for it, and a
-        // 200 timer is set each time.
-        if (FindObjectOfType<FetchMedicalBox>())
+        // 200 timer is set each time. Only the fetch target itself counts.
+        if (FindObjectOfType<FetchMedicalBox>() && ItManager.ToUse.GetComponent<FetchMedicalBox>())
         {
             
             if (ItManager.ToPickUp)
@@ -237,7 +239,7 @@ public class MenuItemInteraction : MonoBehaviour {
         }
         // Works like the locker block but gives no XP and doesn't advance an objective when the
         // player's hands are empty.
-        if (FindObjectOfType<GetErasers>())
+        if (FindObjectOfType<GetErasers>() && ItManager.ToUse.GetComponent<GetErasers>())
         {
             if (ItManager.ToPickUp)
             {

@@ -8,7 +8,7 @@ public class MutliFingersScreenTouch : MonoBehaviour {
 		EasyTouch.On_TouchStart += On_TouchStart;
 	}
 	
-	void OnDestroy() {
+	void OnDisable() {
 		EasyTouch.On_TouchStart -= On_TouchStart;
 	}
 

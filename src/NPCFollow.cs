@@ -56,7 +56,7 @@ public class NPCFollow : MonoBehaviour
                     }
                 }
                 //comment removal the student goes and tries to find the comment but its not there,mission failed.
-                if (_npcAgent.remainingDistance < 1.5f && FindObjectOfType<CommentPlacement>())
+                if (!_npcAgent.pathPending && _npcAgent.remainingDistance < 1.5f && FindObjectOfType<CommentPlacement>())
                 {
                     FindObjectOfType<QuestSystem>().TaskFail();
                     startWalking = false;

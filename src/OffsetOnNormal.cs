@@ -16,7 +16,8 @@ public class OffsetOnNormal : MonoBehaviour
     void OnEnable()
     {
         RaycastHit hit;
-        Physics.Raycast(startPosition,Vector3.down,out hit);
+        if (!Physics.Raycast(startPosition,Vector3.down,out hit))
+            return;
         
         if(offsetGameObject != null)
         {

@@ -76,8 +76,8 @@ public class QuestSystem : MonoBehaviour
 		{
 			// Lerp with t=1 returns the target, so the camera jumps to each point. Three points
 			// give 7.5 s, plus 3 s more before the timer resumes.
-			CamShow.transform.position = Vector3.Lerp (CamShow.transform.localPosition,camera.localPosition , 1);
-			CamShow.transform.localEulerAngles = Vector3.Lerp (CamShow.transform.localEulerAngles,camera.localEulerAngles , 1);
+			CamShow.transform.position = Vector3.Lerp (CamShow.transform.position,camera.position , 1);
+			CamShow.transform.eulerAngles = Vector3.Lerp (CamShow.transform.eulerAngles,camera.eulerAngles , 1);
 			yield return new WaitForSeconds(2.5f);
 		}
 		yield return new WaitForSeconds(2);
@@ -129,7 +129,7 @@ public class QuestSystem : MonoBehaviour
             SingeltonBase<GAManager>.Instance.LogDesignEvent("GamePlay:LevelComplete:" + (Constants.selectedLevel + 1));
             SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.LEVELCOMPLETIONSOUND);
         }
-		else
+		else if (!isMissionCompleted)
 		{
 			
 			if (AllLevels [Constants.selectedLevel].LevelTask [taskNumber-1].finalCam != null)

@@ -74,6 +74,8 @@ public class TeacherController : MonoBehaviour
     {
         GetComponent<Animator>().enabled = true;
         GetComponent<NavMeshAgent>().enabled = true;
+        // A disabled agent takes no destination, so the seat is set again once it is enabled.
+        _navMeshAgent.destination = teacherTarget.transform.position;
     }
 
     void PlayTeacherSound()

@@ -19,12 +19,13 @@ public class Teacherback : MonoBehaviour
 
     void EnableComponents()
     {
-        // The destination is set before StartBehavior so the walk starts toward the snack spot.
+        // The agent is enabled first, as a disabled agent takes no destination, and the destination
+        // is set before StartBehavior so the walk starts toward the snack spot.
+        GetComponent<NavMeshAgent>().enabled = true;
         _navMeshAgent.destination = teacherTarget.transform.position;
         GetComponent<NPCFollow>().StartBehavior(); /*This snippet starts the teacher using the run time behavior
         method of the npc follow script*/
         GetComponent<Animator>().enabled = true;
-        GetComponent<NavMeshAgent>().enabled = true;
     }
     
     private void OnTriggerEnter(Collider collider)

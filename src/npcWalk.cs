@@ -16,15 +16,14 @@ public class NpcWalk : MonoBehaviour {
         _ani = GetComponent<Animator>();
         _agent = GetComponent<NavMeshAgent>();
         // Throws if Positions is empty.
-        currentPosition = Positions[i].localPosition;
+        currentPosition = Positions[i].position;
         canmove = true;
 	}
 
     void Update()
     {
-        // Points are compared in local space, so Positions and this NPC should share a parent for
-        // the 0.3 threshold to mean anything.
-        if (Vector3.Distance(transform.localPosition, currentPosition) < .3f && !stop)
+        // Points are compared and walked to in world space.
+        if (Vector3.Distance(transform.position, currentPosition) < .3f && !stop)
         {
             NextPosition();
         }
@@ -42,7 +41,7 @@ public class NpcWalk : MonoBehaviour {
         if (Positions.Length > i)
         {
             canmove = true;
-            currentPosition = Positions[i].localPosition;
+            currentPosition = Positions[i].position;
             CurrentEularAngle = Positions[i].localEulerAngles;
            
         }

@@ -194,6 +194,8 @@ namespace UnityEngine
 		public int areaMask { get; set; } = -1;
 		public bool SetDestination(Vector3 target)
 		{
+			// As in the engine, only an active, enabled agent takes a destination.
+			if (!enabled || !gameObject.activeInHierarchy) { Debug.Log("SetDestination can only be called on an active agent"); return false; }
 			_destination = target;
 			hasPath = Vector3.Distance(transform.position, target) > Math.Max(stoppingDistance, 0.01f);
 			return true;

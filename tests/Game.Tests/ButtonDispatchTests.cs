@@ -39,6 +39,7 @@ public class ButtonDispatchTests : InteractionTest
 		Press("pickup");
 		Assert.True(Level.Interaction.isBussyinPicking);
 		Assert.True(Level.PlayerAnimator.GetBool("pick"));
+		Press("use"); // no use target: nothing to do
 
 		Press("talk");
 		Assert.Equal(TalkingBehaviour.TalkType.Greet, Level.Talking._currenTalkType);

@@ -136,7 +136,18 @@ public class CafeteriaTests : GameTest
 		Host.Run(3f);
 		Assert.Contains("GamePlay:LevelFailed:18", Log.ToString());
 		PickChips("First Draw some money from ATM");
+		Assert.False(level.PlayerAnimator.GetBool("pick"));
 		Assert.False(handOver.GetComponent<Collider>().enabled);
 		Assert.False(handOver.transform.GetChild(0).gameObject.activeInHierarchy);
+	}
+
+	[Fact]
+	public void AWrongPinFailsInAVendingSceneWithNoCafeteria()
+	{
+		UnityEngine.Object.Destroy(cafeteria);
+		passCode.SetActive(true); // as the vending machine opens it
+		EnterPin(level, "RRWR", pin.Number1, pin.Number2, pin.Number3, pin.Number4);
+		Host.Run(3.2f);
+		Assert.Contains("GamePlay:LevelFailed:18", Log.ToString());
 	}
 }

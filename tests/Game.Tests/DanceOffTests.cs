@@ -21,8 +21,8 @@ public class DanceOffTests : SchoolLevelTest
 		Use(room);
 	}
 
-	// Clicks the round's move (or another), then waits: 5.1 s times the round out.
-	void Move(bool right, float wait = 5.1f)
+	// Clicks the round's move (or another), which ends the round, then waits.
+	void Move(bool right, float wait = 0.5f)
 	{
 		int m = ((int)dance.TargetMove + (right ? 0 : 1)) % 3;
 		dance.gameObject.SendMessage(new[] { "Spin", "Jump", "Flip" }[m]);

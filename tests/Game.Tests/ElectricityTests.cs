@@ -15,6 +15,7 @@ public class ElectricityTests : GameTest
 		meeting.teacherController = new RuntimeAnimatorController();
 		meeting.teachersTarget = Obj("MeetingRoomDoor", task, z: 20).transform;
 		meeting.teachers = new[] { Teacher(task, -1), Teacher(task, 1) };
+		GameObject next = level.Task("Next");
 		level.Play();
 
 		level.Player.SendMessage("OnTriggerEnter", button.GetComponent<Collider>());
@@ -32,9 +33,11 @@ public class ElectricityTests : GameTest
 		}
 		Host.Run(2.9f);
 		Assert.True(meeting.teachers[0].transform.position.z > 5f);
-		Assert.DoesNotContain("GamePlay:LevelComplete", Log.ToString());
+		Assert.True(level.Controller.isBusy);
 		Host.Run(0.2f);
-		Assert.Contains("GamePlay:LevelComplete:11", Log.ToString());
+		Assert.False(level.Controller.isBusy);
+		Host.Run(3f);
+		Assert.True(next.activeInHierarchy);
 	}
 
 	static GameObject Teacher(GameObject task, float x)

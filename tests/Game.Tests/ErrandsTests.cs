@@ -14,13 +14,19 @@ public class ErrandsTests : SchoolLevelTest
 		nurse.AddComponent<Animator>();
 		ask.transform.SetParent(nurse.transform);
 		ask.AddComponent<FetchMedicalBox>();
+		GameObject desk = Item("Desk", "UseItem");
 		Level.Play();
 
+		Use(desk);
+		Exit(desk);
+		Assert.DoesNotContain("Exception", Log.ToString());
 		Use(ask);
 		Assert.StartsWith("Plz hurry up find medical box", Said);
 		Assert.Equal("200", Timer);
 		Exit(ask);
 		Pick(box);
+		Use(desk);
+		Exit(desk);
 		Use(ask);
 		Assert.True(Xp == 10 && nurse.GetComponent<Animator>().GetBool("stand"));
 		CompletesAfter(2);
@@ -43,9 +49,12 @@ public class ErrandsTests : SchoolLevelTest
 		Assert.True(On(erasers) && Timer == "149");
 		Exit(remote);
 		Pick(erasers);
+		Use(remote);
+		Exit(remote);
 		Use(desk);
 		Assert.Equal(10, Xp);
 		CompletesAfter(2);
+		Assert.DoesNotContain("Exception", Log.ToString());
 	}
 
 	OpenBehaviour Locker()
@@ -61,11 +70,17 @@ public class ErrandsTests : SchoolLevelTest
 	public void TheLockerAsksForTheCrowbarAndOpensWithIt()
 	{
 		OpenBehaviour locker = Locker();
+		GameObject desk = Item("Desk", "UseItem");
+		Use(desk);
+		Exit(desk);
+		Assert.Equal(0, Help);
 		Use(locker.gameObject);
 		Assert.True(DialogText == "Find Crowbar" && Help == 1 && !locker.open);
 		Exit(locker.gameObject);
 		Pick(Item("Crowbar", "PickupItem"));
 		Assert.Equal(2, Help);
+		Use(desk);
+		Exit(desk);
 		Use(locker.gameObject);
 		Assert.True(Xp == 5 && locker.open && !On(locker.TargetObj.gameObject));
 		CompletesAfter(2);

@@ -122,6 +122,7 @@ public class HallMonitorAndJanitorTests : GameTest
 		Assert.True(level.Tutorial.Dialog.activeInHierarchy);
 		Assert.Equal("Janitor is There", level.Tutorial.Dialog.GetComponentInChildren<UnityEngine.UI.Text>().text);
 		Assert.False(level.PlayerAnimator.GetBool("pick"));
+		Assert.False(level.Interaction.isBussyinPicking || level.Hand.lookRotate);
 
 		detection.SendMessage("OnTriggerExit", player);
 		Assert.False(level.Hand.JanitorisAround);

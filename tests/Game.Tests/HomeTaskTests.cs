@@ -102,6 +102,7 @@ public class HomeTaskTests : InteractionTest
 
 		Enter(mower);
 		mowing.AttachWithPlayer(Player);
+		mowing.AttachWithPlayer(Player);
 		Assert.True(Shown(mowing.Smoke) && mower.transform.parent == task.transform);
 		Wait(1.1f, 0);
 		Assert.Same(Player.transform, mower.transform.parent);
@@ -354,6 +355,7 @@ public class HomeTaskTests : InteractionTest
 	public void TheNeighbourWalksHisRoundAndTakesTheToolboxButNotTheHammer()
 	{
 		NewTask();
+		task.transform.position = new Vector3(0, 0, 9);
 		GameObject neighbour = Prop("Neighbour"), hammer = Prop("Hammer", "wrongItem"), toolbox = Prop("Toolbox", "PickupItem");
 		var walk = AddWalker<NpcWalk>(neighbour);
 		var neighbourTask = neighbour.AddComponent<NeighbourTask>();

@@ -10,9 +10,11 @@ public class LevelFlowTests : GameTest
 		GameObject first = level.Task("Ring the bell");
 		GameObject second = level.Task("Run away");
 		level.Player.transform.position = new Vector3(5, 0, 5);
+		first.transform.position = new Vector3(10, 0, 0);
 		first.transform.FindChild("StartPosition").position = new Vector3(1, 0, 2);
 
 		Host.Step();
+		Assert.Equal(new Vector3(10, 3, -5), level.CamShow.transform.position);
 		Assert.Contains("Ad requested", Log.ToString());
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(first.activeInHierarchy);
@@ -37,6 +39,7 @@ public class LevelFlowTests : GameTest
 		Host.Run(0.2f);
 		Assert.False(first.activeInHierarchy);
 		Assert.True(second.activeInHierarchy);
+		Assert.False(level.Refs.Help.activeInHierarchy);
 		Assert.Equal(0, PlayerPrefs.GetInt("UnlockedLevel", 0));
 
 		level.Quest.TaskComplete();

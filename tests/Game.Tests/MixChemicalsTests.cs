@@ -53,13 +53,15 @@ public class MixChemicalsTests : GameTest
 		return jar;
 	}
 
-	/// <summary>One frame with the mouse button down over the jar, as a tap.</summary>
+	/// <summary>A tap over the jar: the button down for two frames, then up for one.</summary>
 	void Click(GameObject jar)
 	{
 		Vector3 v = cam.WorldToViewportPoint(jar.transform.position);
 		Host.SetMouse(new Vector3(v.x * Host.ScreenWidth, v.y * Host.ScreenHeight, 0), true);
 		Host.Step();
+		Host.Step();
 		Host.SetMouse(Vector3.zero, false);
+		Host.Step();
 	}
 
 	static bool Shown(GameObject jar, string formula) => jar.transform.FindChild(formula).gameObject.activeInHierarchy;
@@ -70,7 +72,7 @@ public class MixChemicalsTests : GameTest
 		Click(h2);
 		Host.Step();
 		Assert.True(h2.GetComponent<JarMix>().Picked);
-		Assert.Equal(5.3f, h2.transform.position.y, 3);
+		Assert.InRange(h2.transform.position.y, 1.1f, 2f); // easing up to 5.3
 		Click(o2);
 		Assert.True(h2.GetComponent<JarMix>().mix && h2.GetComponent<JarMix>().finalPosition.z == 3f);
 

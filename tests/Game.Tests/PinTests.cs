@@ -26,7 +26,9 @@ public class PinTests : GameTest
 		teacherSeat = Obj("TeacherSitPosition", task, z: 5);
 		teacherSeat.transform.eulerAngles = new Vector3(0, 180, 0);
 		teacher = pinTask.teacher = Obj("TeacherWalking", task, active: false, z: 30);
-		teacher.AddComponent<NavMeshAgent>().speed = 1f;
+		NavMeshAgent agent = teacher.AddComponent<NavMeshAgent>();
+		agent.speed = 1f;
+		agent.enabled = false;
 		teacher.AddComponent<Animator>();
 		walker = teacher.AddComponent<NPCFollow>();
 		teacher.AddComponent<TeacherController>().teacherTarget = teacherSeat;
@@ -72,7 +74,7 @@ public class PinTests : GameTest
 		Host.Run(3f);
 		TeacherEnters(door);
 		Assert.True(walker.startWalking);
-		Host.Run(5f);
+		Host.Run(7f);
 		Assert.Equal(0f, Vector3.Distance(teacherSeat.transform.position, teacher.transform.position), 3);
 		TeacherEnters(teacherSeat);
 		Assert.True(teacher.GetComponent<Animator>().GetBool("sit"));

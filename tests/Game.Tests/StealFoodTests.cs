@@ -25,7 +25,7 @@ public class StealFoodTests : GameTest
 		door.AddComponent<BoxCollider>();
 		teacher = Teacher("TeacherBack", task, 10);
 		teacher.gameObject.AddComponent<Teacherback>().teacherTarget = snack;
-		teacher.GetComponent<Animator>().enabled = false;
+		teacher.GetComponent<Animator>().enabled = teacher.GetComponent<NavMeshAgent>().enabled = false;
 		food = Obj("sodaandchocolate", task, "PickupItem", x: 3, z: 3);
 		food.AddComponent<BoxCollider>();
 		level.Play();

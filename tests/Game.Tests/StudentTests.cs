@@ -149,6 +149,7 @@ public class StudentTests : GameTest
 		float before = Vector3.Distance(runner.transform.position, end);
 		Host.Run(1f);
 		Assert.Equal(before - 3f, Vector3.Distance(runner.transform.position, end), 1);
+		Assert.Equal(5f, bully.transform.position.x);
 
 		bully.hit_it();
 		Host.Run(0.4f);
