@@ -10,7 +10,6 @@ using System;
 public class MenuItemInteraction : MonoBehaviour {
 	public GameObject PianoUi;
 	InteractionManager ItManager;
-    static System.Collections.Generic.Dictionary<string, int> fw;
 	private void Start () {
 		ItManager = SingletonForScripts<References>.Instance.player.GetComponent<InteractionManager> ();
 	}

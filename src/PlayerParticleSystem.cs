@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 
 
@@ -25,6 +24,4 @@ public class PlayerParticleSystem : MonoBehaviour
         }
 
     }
-	
-	private static Dictionary<string, int> fx;
 }

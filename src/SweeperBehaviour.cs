@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /*
  * This class has all the character AI and animation associated with it.
@@ -70,8 +69,6 @@ public class SweeperBehaviour : MonoBehaviour
         _anim.SetFloat("motion", 2);
         _agent.speed = 3;
     }
-
-    private static Dictionary<string, int> gf;
 
     void MoveToPoint(Vector3 point)
     {
