@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-/// <summary>L17 Asleep in class (level index 16): the player wakes, the teacher wakes later and chases.</summary>
+/// <summary>Asleep in class (level index 16): the player wakes, the teacher wakes later and chases.</summary>
 public class AsleepInClassTests : GameTest
 {
 	[Fact]

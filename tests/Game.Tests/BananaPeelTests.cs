@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-/// <summary>L4 Banana peel (level index 2): the peel's pickup, ThrowBananaPeel at the spot, BananaPeel's throw and fall.</summary>
+/// <summary>Banana peel (level index 2): the peel's pickup, ThrowBananaPeel at the spot, BananaPeel's throw and fall.</summary>
 public class BananaPeelTests : GameTest
 {
 	readonly LevelScene level;

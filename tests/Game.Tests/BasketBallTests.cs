@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static LevelScene;
 
-/// <summary>L15 Basketball (level index 13): the court trigger, the meter, the throws and the hoop checks.</summary>
+/// <summary>Basketball (level index 13): the court trigger, the meter, the throws and the hoop checks.</summary>
 public class BasketBallTests : GameTest
 {
 	readonly LevelScene level;

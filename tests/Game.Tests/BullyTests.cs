@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// L8 (level index 6): help friends against the bully at the basketball court.
+// Level index 6: help friends against the bully at the basketball court.
 public class BullyTests : GameTest
 {
 	readonly LevelScene level;

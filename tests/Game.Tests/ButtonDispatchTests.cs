@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// J9: MenuItemInteraction.OnButtonPress sends each HUD button's word to its handler.
+// MenuItemInteraction.OnButtonPress sends each HUD button's word to its handler.
 public class ButtonDispatchTests : InteractionTest
 {
 	public ButtonDispatchTests() : base(2) { }

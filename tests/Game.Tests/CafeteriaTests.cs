@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static LevelScene;
 
-/// <summary>L18 Cafeteria (level index 17): beat the bully, draw money at the ATM, buy chips, hand them over.</summary>
+/// <summary>Cafeteria (level index 17): beat the bully, draw money at the ATM, buy chips, hand them over.</summary>
 public class CafeteriaTests : GameTest
 {
 	readonly LevelScene level;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// L6 (level index 4): pick the comment paper, avoid the swapped-in teacher, place the comment.
+// Level index 4: pick the comment paper, avoid the swapped-in teacher, place the comment.
 public class CommentPaperTests : GameTest
 {
 	readonly LevelScene level;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// J7: InteractionManager's trigger enter/exit offers the HUD buttons and keeps the To* targets.
+// InteractionManager's trigger enter/exit offers the HUD buttons and keeps the To* targets.
 public class ContextButtonTests : InteractionTest
 {
 	InteractionManager Im => Level.Interaction;

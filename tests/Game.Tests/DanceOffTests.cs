@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// L23 (index 22)
+// Level index 22.
 public class DanceOffTests : SchoolLevelTest
 {
 	readonly DanceMoves dance;

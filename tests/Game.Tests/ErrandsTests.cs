@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// L22 (index 21)
+// Level index 21.
 public class ErrandsTests : SchoolLevelTest
 {
 	public ErrandsTests() : base(21) { }

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-/// <summary>H1-H8: the home tasks, as task prefabs of level index 7.</summary>
+/// <summary>The home tasks, as task prefabs of level index 7.</summary>
 public class HomeTaskTests : InteractionTest
 {
 	GameObject task;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// L20 (index 19)
+// Level index 19.
 public class MeetingRoomQuizTests : SchoolLevelTest
 {
 	readonly GameObject teachers;

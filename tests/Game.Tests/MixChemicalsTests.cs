@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-/// <summary>L3 Mix the chemicals: LabExperiment clicks through the experiment camera, JarMix pairs.</summary>
+/// <summary>Mix the chemicals: LabExperiment clicks through the experiment camera, JarMix pairs.</summary>
 public class MixChemicalsTests : GameTest
 {
 	readonly LevelScene level;

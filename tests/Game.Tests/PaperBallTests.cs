@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// L5 (level index 3): pick the paper ball, throw it at the teacher, run to the parking.
+// Level index 3: pick the paper ball, throw it at the teacher, run to the parking.
 public class PaperBallTests : GameTest
 {
 	readonly LevelScene level;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// J8: HandPosition picks up, holds, drops and throws; DropTask places; PickupTask rewards.
+// HandPosition picks up, holds, drops and throws; DropTask places; PickupTask rewards.
 public class PickUpTests : InteractionTest
 {
 	public PickUpTests() : base(5) { }

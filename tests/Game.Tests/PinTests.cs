@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// L7 (level index 5): put the pin on the teacher's chair and sit down before she walks in.
+// Level index 5: put the pin on the teacher's chair and sit down before she walks in.
 public class PinTests : GameTest
 {
 	readonly LevelScene level;

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-/// <summary>L16 Puncture the car (level index 14).</summary>
+/// <summary>Puncture the car (level index 14).</summary>
 public class PunctureCarTests : GameTest
 {
 	[Fact]

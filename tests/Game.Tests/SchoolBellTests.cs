@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-/// <summary>L1 Ring the school bell (level index 0): ElectricBell, and the BellTask variant with a hall monitor.</summary>
+/// <summary>Ring the school bell (level index 0): ElectricBell, and the BellTask variant with a hall monitor.</summary>
 public class SchoolBellTests : GameTest
 {
 	readonly LevelScene level;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// A one-task level (L20-L23); "use" is a UI click: the engine logs what a handler throws.
+// A one-task level; "use" is a UI click: the engine logs what a handler throws.
 public abstract class SchoolLevelTest : InteractionTest
 {
 	protected SchoolLevelTest(int index) : base(index) => Level.Task("Task");

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-// L21 (index 20)
+// Level index 20.
 public class SoapInThePoolTests : SchoolLevelTest
 {
 	readonly GameObject next;

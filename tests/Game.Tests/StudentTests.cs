@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static LevelScene;
 
-/// <summary>J11: students wander and face who they meet, bullies chase, punch and reform; the NPC helpers around them.</summary>
+/// <summary>Students wander and face who they meet, bullies chase, punch and reform; the NPC helpers around them.</summary>
 public class StudentTests : GameTest
 {
 	/// <summary>A student or bully as a level holds one: trigger sphere, agent, animator, head look, its points.</summary>

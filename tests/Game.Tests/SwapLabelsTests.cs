@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-/// <summary>L2 Swap the labels (level index 1): LabExperimentTrigger, SwapNames, the teacher's NPCFollow.</summary>
+/// <summary>Swap the labels (level index 1): LabExperimentTrigger, SwapNames, the teacher's NPCFollow.</summary>
 public class SwapLabelsTests : GameTest
 {
 	[Fact]

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static LevelScene;
 
-/// <summary>J10: talk and help with a student, the speech bubbles, the overlay target marker.</summary>
+/// <summary>Talk and help with a student, the speech bubbles, the overlay target marker.</summary>
 public class TalkTests : GameTest
 {
 	static ChatPanel Bubble() => GameObject.Find("ChatCanvas(Clone)")?.GetComponentInChildren<ChatPanel>();

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using static LevelScene;
 
-// L9 (level index 7): dance for the teacher, then buy her a chocolate and give it to her.
+// Level index 7: dance for the teacher, then buy her a chocolate and give it to her.
 public class TeacherHappyTests : GameTest
 {
 	[Fact]

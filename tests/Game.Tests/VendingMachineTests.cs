@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static LevelScene;
 
-/// <summary>L19 Vending machine (level index 18): the hint outside the class, the machine's PIN, the watching teacher.</summary>
+/// <summary>Vending machine (level index 18): the hint outside the class, the machine's PIN, the watching teacher.</summary>
 public class VendingMachineTests : GameTest
 {
 	readonly LevelScene level;
