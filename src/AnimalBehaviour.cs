@@ -208,16 +208,16 @@ public class AnimalBehaviour : MonoBehaviour {
             // A student locks onto the first player it meets, while a bully always retargets the
             // player.
             if (CurrentObject == null && !isBully)
-                CurrentObject = other.gameObject as GameObject;
+                CurrentObject = other.gameObject;
    
             else if (isBully)
             {
-                CurrentObject = other.gameObject as GameObject;
+                CurrentObject = other.gameObject;
             }
         }
         if (other.gameObject.CompareTag("NPC") && !isBully)
         {
-            CurrentObject = other.gameObject as GameObject;
+            CurrentObject = other.gameObject;
         }
         if (other.gameObject.CompareTag("OpenItem"))
         {

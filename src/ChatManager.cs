@@ -11,7 +11,7 @@ public class ChatManager : SingletonForScripts<ChatManager>
     /// Every call creates a new bubble; temp keeps only the latest, and each bubble destroys itself
     /// after DestroyTime seconds.
     /// </summary>
-    public void ShowDialog(GameObject obj, [System.Runtime.InteropServices.Optional] [System.Runtime.InteropServices.DefaultParameterValue("No")] string dialog, [System.Runtime.InteropServices.Optional] [System.Runtime.InteropServices.DefaultParameterValue(PositionSet.up)] PositionSet Pos, int DestroyTime = 20)
+    public void ShowDialog(GameObject obj, string dialog = "No", PositionSet Pos = PositionSet.up, int DestroyTime = 20)
     {
         SingeltonBase<SoundManager>.Instance.playOtherSound(4);
         temp = Instantiate(Dialog, Vector3.zero, Quaternion.identity) as GameObject;

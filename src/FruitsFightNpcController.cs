@@ -96,8 +96,7 @@ public class FruitsFightNpcController : MonoBehaviour
         {
             index = UnityEngine.Random.Range(0, FindObjectOfType<FruitsFight>().npcs.Length);
         } while (FindObjectOfType<FruitsFight>().npcs[index] == this.gameObject);
-        var temp = FindObjectOfType<FruitsFight>().npcs[index];
-        humanTarget = temp;
+        humanTarget = FindObjectOfType<FruitsFight>().npcs[index];
         _navMeshAgent.destination = humanTarget.transform.position;
         GetComponent<NPCFollow>().StartBehavior();
     }

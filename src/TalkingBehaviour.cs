@@ -80,8 +80,6 @@ public class TalkingBehaviour : MonoBehaviour
         Dialouges.Data Help = SingletonForScripts<ChatManager>.Instance.gameObject.GetComponent<Dialouges>().Game_Dialouges;
 
 
-        int rndm_Count = Help.Help_Questions[Constants.selectedLevel].help_String.Count;
-        
         // HelpIndex must be below the help line count for the selected level, or the lookup
         // throws.
         string reply = Help.Help_Questions[Constants.selectedLevel].help_String[HelpIndex];
