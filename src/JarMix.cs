@@ -23,7 +23,7 @@ public class JarMix : MonoBehaviour {
 
 	public GameObject LiquidEffect;
 	public GameObject BubbleEffect;
-	private GameObject temp;
+	private GameObject shownLiquidEffect;
 
 
 	// Use this for initialization
@@ -88,9 +88,9 @@ public class JarMix : MonoBehaviour {
 	{
 		if(shouldDestroyjar)
 		{
-			if(temp)
+			if(shownLiquidEffect)
 			{ 
-				temp.SetActive(false);
+				shownLiquidEffect.SetActive(false);
 				
 			}
 			Destroy(gameObject);
@@ -186,14 +186,14 @@ public class JarMix : MonoBehaviour {
 
 
 	/// <summary>
-	/// Either effect may be unset and is then skipped. The liquid object is kept in temp so End can
+	/// Either effect may be unset and is then skipped. The liquid object is kept in shownLiquidEffect so End can
 	/// hide it.
 	/// </summary>
 	public void SetLiquidEffectTrue()
 	{
 		if(FindObjectOfType<LabExperiment>().TargetJar.GetComponent<JarMix>().LiquidEffect)
 		{
-			temp = FindObjectOfType<LabExperiment>().TargetJar.GetComponent<JarMix>().LiquidEffect;
+			shownLiquidEffect = FindObjectOfType<LabExperiment>().TargetJar.GetComponent<JarMix>().LiquidEffect;
 			FindObjectOfType<LabExperiment>().TargetJar.GetComponent<JarMix>().LiquidEffect.SetActive(true);
 		}
 		if(FindObjectOfType<LabExperiment>().TargetJar.GetComponent<JarMix>().BubbleEffect)

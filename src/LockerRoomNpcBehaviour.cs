@@ -223,21 +223,21 @@ public class LockerRoomNpcBehaviour : MonoBehaviour {
         int Total_Count_In_List;
         int Random_No_From_NPC = 0;
         string reply = string.Empty;
-        var Ref = ChatManager.Instance.gameObject.GetComponent<Dialouges>().Game_Dialouges;
+        var dialogues = ChatManager.Instance.gameObject.GetComponent<Dialouges>().Game_Dialouges;
 
         // Range(0, 3) is 0 one time in three.
-        bool IsNPC_Like_Player = UnityEngine.Random.Range(0, 3).Equals(0);
+        bool Does_NPC_Dislike_Player = UnityEngine.Random.Range(0, 3).Equals(0);
 
 
-        if (IsNPC_Like_Player) {
-            Total_Count_In_List = Ref.Greet_Negative_Replies.Count;
+        if (Does_NPC_Dislike_Player) {
+            Total_Count_In_List = dialogues.Greet_Negative_Replies.Count;
             Random_No_From_NPC = UnityEngine.Random.Range(0, Total_Count_In_List);
-            reply = Ref.Greet_Negative_Replies[Random_No_From_NPC].my_Dialouge;
+            reply = dialogues.Greet_Negative_Replies[Random_No_From_NPC].my_Dialouge;
         }
         else
         {
             // Random_No_From_Player must be a valid index into Greet_Positive_Replies.
-            reply = Ref.Greet_Positive_Replies[Random_No_From_Player].my_Dialouge;
+            reply = dialogues.Greet_Positive_Replies[Random_No_From_Player].my_Dialouge;
 
         }
 
@@ -250,13 +250,13 @@ public class LockerRoomNpcBehaviour : MonoBehaviour {
         int Total_Count_In_List;
         int Random_No_From_NPC = 0;
         string reply = string.Empty;
-        var Ref = ChatManager.Instance.gameObject.GetComponent<Dialouges>().Game_Dialouges;
+        var dialogues = ChatManager.Instance.gameObject.GetComponent<Dialouges>().Game_Dialouges;
 
-            Total_Count_In_List = Ref.Help_Replies[Constants.selectedLevel].help_String.Count;
+            Total_Count_In_List = dialogues.Help_Replies[Constants.selectedLevel].help_String.Count;
             Random_No_From_NPC = UnityEngine.Random.Range(0, Total_Count_In_List);
             // helpIndex must be a valid index into the help_String list for
             // Constants.selectedLevel.
-            reply = Ref.Help_Replies[Constants.selectedLevel].help_String[helpIndex];
+            reply = dialogues.Help_Replies[Constants.selectedLevel].help_String[helpIndex];
 
         GetComponent<LookBehaviour>().LookTowardsPlayer();
         ChatManager.Instance.ShowDialog(transform.gameObject, reply, PositionSet.left, 3);

@@ -11,11 +11,11 @@ public class PianoTask : MonoBehaviour {
 	public Transform targetPosition;
 	public GameObject Chair;
 	private bool isPlayingPiano;
-	private AudioSource sc;
+	private AudioSource audioSource;
 
 	void Start()
 	{
-		sc = gameObject.GetComponent<AudioSource> ();
+		audioSource = gameObject.GetComponent<AudioSource> ();
 	}
 
 	/// <summary>
@@ -48,7 +48,7 @@ public class PianoTask : MonoBehaviour {
 		isPlayingPiano = false;
 		Invoke ("hideseat", 1.5f);
 		// EndPianoPlay also advances the objective and completes the quest each time it is called.
-		sc.Stop ();
+		audioSource.Stop ();
 		FindObjectOfType<QuestSystem> ().TaskComplete ();
 	}
 

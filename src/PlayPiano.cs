@@ -8,11 +8,11 @@ public class PlayPiano : MonoBehaviour {
 	public Transform targetPosition;
 	public GameObject Chair;
 	private bool isPlayingPiano;
-	private AudioSource sc;
+	private AudioSource audioSource;
 
 	void Start()
 	{
-		sc = gameObject.GetComponent<AudioSource> ();
+		audioSource = gameObject.GetComponent<AudioSource> ();
 	}
 
 	/// <summary>

@@ -17,7 +17,7 @@ public class SleepingBehavior : MonoBehaviour
         
 		// The player is freed after 5 seconds and the teacher chases at 20 seconds, leaving 15
 		// seconds to move.
-		Invoke("ChasePlayer", 5f);
+		Invoke("FreePlayer", 5f);
         Invoke("LookPlayer", 20f);
 	}
 
@@ -32,7 +32,7 @@ public class SleepingBehavior : MonoBehaviour
 		Teacher.GetComponent<NPCFollow>()._npcAgent.destination = player.transform.position;
 	}
 
-    void ChasePlayer()
+    void FreePlayer()
 	{
         SingletonForScripts<References>.Instance.player.GetComponent<PlayerController>().isBusy = false;
 	}
